@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Reflection;
+using RoR_VercodeDuplicate;
 
 namespace ClassLibrary1
 {
@@ -9,9 +10,8 @@ namespace ClassLibrary1
         int imgmutno;
         int pendingmutcnt = 0;
         /// <summary>
-        /// Shared with display_712_crop, which overwrites it. GetExtract712 therefore passes true
-        /// until display_712_crop has run on this instance, and after that it passes whatever that
-        /// call last read.
+        /// The taluka's phase-2 status, read by whichever of GetExtract712 and display_712_crop
+        /// ran last; each reads it before its fetch.
         /// </summary>
         bool phase2status=true;
         /// <summary>
@@ -27,6 +27,7 @@ namespace ClassLibrary1
                 // funReturnDataSet712 as inputs.
                 imgmutno = objclscommonfunedit.funreturnImgMutNo(DataBaseName, SchemaName,vccode);
                 pendingmutcnt = objclscommonfunedit.funreturnpendingmutcnt(DataBaseName,SchemaName,vccode);
+                phase2status = objclscommonfunedit.phase2status(DataBaseName, SchemaName, TalukaCode);
                 ds = objclscommonfunedit.funReturnDataSet712(DataBaseName, TalukaCode, SchemaName,vccode, pin , pin1, pin2 , pin3 , pin4 , pin5 , pin6 , pin7 , pin8 , imgmutno, pendingmutcnt, phase2status);
                 // Naming by position assumes the fetch returns at least 18 tables in this fixed
                 // order. If fewer come back, the indexer throws and the caller gets the error

@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
+using RoR_VercodeDuplicate;
 
 
 namespace ClassLibrary1
@@ -113,7 +114,7 @@ namespace ClassLibrary1
                     objdb.SetInParameter(objcmd, "@para_app_name", DbType.String, "eMutation");
                     objdb.SetOutParameter(objcmd, "@para_id", DbType.Int32, 0);
                   
-                    int result = objcmd.ExecuteNonQuery();
+                    int result = objdb.ExecuteNonQuery(objcmd);
                     objcmd.Parameters.Clear();
                 
                 }

@@ -2,10 +2,7 @@ using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Npgsql;
-using DatabaseConnection;
 using System.Data;
-using lorlenix.DataDealer;
-using lorlenix.UserDefined;
 using System.Data.Common;
 
 
@@ -184,7 +181,7 @@ namespace ClassLibrary1
         public void funcRollBackEntry(string DataBaseName, string SchemaName, string ccode, int mut_no)
         {
             DataBaseHandler dbHandler = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
-            string loginid = funReturnSingleValue(DataBaseName, SchemaName + ".m_officermast", "username", "ccode=" + SqlLiteral(ccode) + " and user_type='1'", "");
+            string loginid = func.funReturnSingleValue(DataBaseName, SchemaName + ".m_officermast", "username", "ccode=" + SqlLiteral(ccode) + " and user_type='1'", "");
             string[] tableName = { "mutregister", "mut_kharedi", "mut_kharedi_seller", "mut_kharedi_buyer", "mut_other_rights" };
             for (int i = 0; i <= 3; i++)
             {
@@ -194,7 +191,7 @@ namespace ClassLibrary1
                 dbHandler.SetInParameter(dbCommand, "@para_login_id", DbType.String, loginid);
                 dbHandler.SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
                 dbHandler.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-                int id = dbCommand.ExecuteNonQuery();
+                int id = dbHandler.ExecuteNonQuery(dbCommand);
                 dbCommand.Parameters.Clear();
             }
         }

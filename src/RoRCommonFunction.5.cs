@@ -328,7 +328,7 @@ namespace ClassLibrary1
                 dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_condition_column", DbType.String, "ccode=" + ccode + " and mut_no=" + mut_no);
                 dbHandlerMutation.SetOutParameter(dbDeleteMUTAR, "@para_id", DbType.Int32, 0);
 
-                int result = dbDeleteMUTAR.ExecuteNonQuery();
+                int result = dbHandlerMutation.ExecuteNonQuery(dbDeleteMUTAR);
                 dbDeleteMUTAR.Parameters.Clear();
             }
         }
@@ -346,7 +346,7 @@ namespace ClassLibrary1
                 dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_condition_column", DbType.String, "ccode=" + ccode + " and mut_no=" + mut_no);
                 dbHandlerMutation.SetOutParameter(dbDeleteMUTAR, "@para_id", DbType.Int32, 0);
 
-                int result = dbDeleteMUTAR.ExecuteNonQuery();
+                int result = dbHandlerMutation.ExecuteNonQuery(dbDeleteMUTAR);
                 dbDeleteMUTAR.Parameters.Clear();
             }
         }

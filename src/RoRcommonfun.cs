@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using Npgsql;
+using RoR_VercodeDuplicate;
 using System.Web.UI.WebControls;
 
 namespace ClassLibrary1
@@ -65,7 +66,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
             SetInParameter(dbCommand, "@para_order", DbType.String, Orderby);
-            return Convert.ToString(dbCommand.ExecuteScalar());
+            return Convert.ToString(DataBaseHandler.ExecuteScalarOnConnection(dbCommand));
         }
 
 

@@ -27,6 +27,11 @@ namespace ClassLibrary1
                 + " and    mutaudit_delete_status=true and   mut_delete_status=true and  crop_audit_delete_status=true and   crop_delete_status=true and   signing_delete_status=true and  history_delete_status=true and   auditsch_delete_status=true ",""));
 
             _isphase2done = isPhase2Done;
+            _connectionString = new DataBaseHandler(DataBaseName, "database Connection String", isPhase2Done).ConnectionString;
+        }
+
+        public RoRcommonfun_crop()
+        {
         }
 
         private static string EscapeSqlValue(string value)
@@ -161,7 +166,7 @@ namespace ClassLibrary1
 
                 cmd.Transaction = tran;
 
-                objValue = Convert.ToString(cmd.ExecuteScalar());
+                objValue = Convert.ToString(DataBaseHandler.ExecuteScalarOnConnection(cmd));
 
                 tran.Commit();
 
@@ -756,7 +761,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
             SetInParameter(dbCommand, "@para_order", DbType.String, Orderby);
-            values = Convert.ToInt32(dbCommand.ExecuteScalar());
+            values = Convert.ToInt32(DataBaseHandler.ExecuteScalarOnConnection(dbCommand));
             dbCommand.Parameters.Clear();
             return values;
         }
@@ -770,7 +775,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
             SetInParameter(dbCommand, "@para_order", DbType.String, Orderby);
-            values = Convert.ToString(dbCommand.ExecuteScalar());
+            values = Convert.ToString(DataBaseHandler.ExecuteScalarOnConnection(dbCommand));
             dbCommand.Parameters.Clear();
             return values;
         }
@@ -785,12 +790,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
             SetInParameter(dbCommand, "@para_order", DbType.String, Orderby);
-            DataSet ds = new DataSet();
-            NpgsqlDataAdapter da = null;
-            da = new NpgsqlDataAdapter();
-            da.SelectCommand = (NpgsqlCommand)dbCommand;
-            da.SelectCommand.Connection = (NpgsqlConnection)dbCommand.Connection;
-            da.Fill(ds);
+            DataSet ds = DataBaseHandler.FillDatasetOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return ds;
         }
