@@ -325,7 +325,7 @@ namespace ClassLibrary1
             {
                 DbCommand dbDeleteMUTAR = dbHandlerMutation.SetCommandText(SchemaName + ".sp_delete", CommandType.StoredProcedure);
                 dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_table_name", DbType.String, SchemaName + "." + Mutations[i]);
-                dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_condition_column", DbType.String, "ccode=" + ccode + " and mut_no=" + mut_no);
+                dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_condition_column", DbType.String, "ccode=" + SqlLiteral(ccode) + " and mut_no=" + mut_no);
                 dbHandlerMutation.SetOutParameter(dbDeleteMUTAR, "@para_id", DbType.Int32, 0);
 
                 int result = dbHandlerMutation.ExecuteNonQuery(dbDeleteMUTAR);
@@ -343,7 +343,7 @@ namespace ClassLibrary1
             {
                 DbCommand dbDeleteMUTAR = dbHandlerMutation.SetCommandText(SchemaName + ".sp_delete", CommandType.StoredProcedure);
                 dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_table_name", DbType.String, SchemaName + "." + Mutations[i]);
-                dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_condition_column", DbType.String, "ccode=" + ccode + " and mut_no=" + mut_no);
+                dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_condition_column", DbType.String, "ccode=" + SqlLiteral(ccode) + " and mut_no=" + mut_no);
                 dbHandlerMutation.SetOutParameter(dbDeleteMUTAR, "@para_id", DbType.Int32, 0);
 
                 int result = dbHandlerMutation.ExecuteNonQuery(dbDeleteMUTAR);
