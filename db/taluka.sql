@@ -25,9 +25,9 @@ create table form12_irr_source (:survey, year integer, irr_source text);
 -- kinds of a line of mut_kharedi.
 create table mutregister (ccode text, mut_no integer, mut_name text, mut_type integer, mut_status_code integer, gen_type text,
     gen_subtype text, ref_date1 date, sdo_id text, sdo_remark text);
-create table mutregister_audit (like mutregister, login_id text, app_name text);
+create table mutregister_audit (like mutregister including defaults, login_id text, app_name text);
 create table mut_kharedi (:survey, mut_no integer, or_code3 integer, or_code4 integer, remark text);
-create table mut_kharedi_audit (like mut_kharedi, login_id text, app_name text);
+create table mut_kharedi_audit (like mut_kharedi including defaults, login_id text, app_name text);
 create table mut_kharedi_seller (:survey, mut_no integer, fname text, mname text, lname text, seller_khata_no text, tenure_code integer);
 create table mut_kharedi_buyer (:survey, mut_no integer, fname text, mname text, lname text, tenure_code integer);
 create table mut_kharedi_seller_khata (:survey, mut_no integer, khata_no text);
@@ -35,12 +35,12 @@ create table mut_kharedi_buyer_khata (:survey, mut_no integer, khata_no text);
 create table mut_deal (:survey, mut_no integer);
 create table mr_sign_data_pending_ferfar (:survey, mut_no integer);
 create table edit_mut (:survey, edit_mut_no integer, marked_flag text);
-create table verify_mutregister (like mutregister);
-create table verify_mut_kharedi (like mut_kharedi);
-create table verify_mut_kharedi_seller (like mut_kharedi_seller);
-create table verify_mut_kharedi_buyer (like mut_kharedi_buyer);
-create table verify_mut_kharedi_seller_khata (like mut_kharedi_seller_khata);
-create table verify_mut_kharedi_buyer_khata (like mut_kharedi_buyer_khata);
+create table verify_mutregister (like mutregister including defaults);
+create table verify_mut_kharedi (like mut_kharedi including defaults);
+create table verify_mut_kharedi_seller (like mut_kharedi_seller including defaults);
+create table verify_mut_kharedi_buyer (like mut_kharedi_buyer including defaults);
+create table verify_mut_kharedi_seller_khata (like mut_kharedi_seller_khata including defaults);
+create table verify_mut_kharedi_buyer_khata (like mut_kharedi_buyer_khata including defaults);
 create table preview_comments (ccode text, mut_no integer, comments text);
 
 -- Registered deeds: a document and its parties; pins is the survey's '/'-joined number.
