@@ -197,10 +197,10 @@ namespace ClassLibrary1
                 dbCommand.CommandText = "update " + tablename + " set total_area_h=@total_area_h,potkharaba=" + Convert.ToDouble(dr["potkharaba"]) + " where khata_no=@khata_no and anne=@anne and pai=@pai and ccode=@ccode and pin=@pin and pin1=@pin1 and pin2=@pin2 and pin3=@pin3 and pin4=@pin4 and pin5=@pin5" +
                     " and pin6=@pin6 and pin7=@pin7 and pin8=@pin8 and khata_type<>'1'";
                 dbCommand.Parameters.Clear();
-                this.SetInParameter(dbCommand, "@total_area_h", DbType.String, Convert.ToString(dr["total_area_h"]));
+                this.SetInParameter(dbCommand, "@total_area_h", DbType.Decimal, Convert.ToDecimal(dr["total_area_h"]));
                 this.SetInParameter(dbCommand, "@khata_no", DbType.String, Convert.ToString(dr["khata_no"]));
-                this.SetInParameter(dbCommand, "@anne", DbType.String, Convert.ToString(dr["anne"]));
-                this.SetInParameter(dbCommand, "@pai", DbType.String, Convert.ToString(dr["pai"]));
+                this.SetInParameter(dbCommand, "@anne", DbType.Decimal, Convert.ToDecimal(dr["anne"]));
+                this.SetInParameter(dbCommand, "@pai", DbType.Decimal, Convert.ToDecimal(dr["pai"]));
                 this.SetInParameter(dbCommand, "@ccode", DbType.String, Convert.ToString(dr["ccode"]));
                 SetPinParameters(dbCommand, dr);
                 n = dbCommand.ExecuteNonQuery();
