@@ -41,6 +41,9 @@ namespace ClassLibrary1
             _connectionString = databaseName.Replace('#', ';') + ";" + FindConnectionString(isPhase2Done ? connectionName + " Phase2" : connectionName);
         }
 
+        /// <summary>
+        /// The connection string each call opens.
+        /// </summary>
         public string ConnectionString
         {
             get { return _connectionString; }
