@@ -150,6 +150,17 @@ namespace ClassLibrary1
             return FirstValue(FillDatasetOnConnection(command));
         }
 
+        /// <summary>
+        /// Runs the command on the connection and transaction it already carries. Returns the
+        /// @para_id output value when the command has one (the stored functions put the number
+        /// of rows they changed there), else the driver's count of changed rows.
+        /// </summary>
+        public static int ExecuteNonQueryOnConnection(DbCommand command)
+        {
+            int count = command.ExecuteNonQuery();
+            return command.Parameters.Contains("@para_id") ? Convert.ToInt32(command.Parameters["@para_id"].Value) : count;
+        }
+
         private static object FirstValue(DataSet ds)
         {
             if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
@@ -177,17 +188,9 @@ namespace ClassLibrary1
             return Convert.ToString(FirstValue(FillDataset(Command)));
         }
 
-        /// <summary>
-        /// Returns the @para_id output value when the command has one (the stored functions put
-        /// the number of rows they changed there), else the driver's count of changed rows.
-        /// </summary>
         public int ExecuteNonQuery(DbCommand Command)
         {
-            return Run(Command, command =>
-            {
-                int count = command.ExecuteNonQuery();
-                return command.Parameters.Contains("@para_id") ? Convert.ToInt32(command.Parameters["@para_id"].Value) : count;
-            });
+            return Run(Command, ExecuteNonQueryOnConnection);
         }
 
         /// <summary>

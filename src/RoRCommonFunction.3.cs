@@ -209,7 +209,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_login_id", DbType.String, loginid);
             SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int id = dbCommand.ExecuteNonQuery();
+            int id = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return id;
 
@@ -245,7 +245,7 @@ namespace ClassLibrary1
                 SetInParameter(dbCommand, "@para_login_id", DbType.String, loginid);
                 SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
                 SetOutParameter(dbCommand, "@para_id", System.Data.DbType.Int32, 0);
-                int id = dbCommand.ExecuteNonQuery();
+                int id = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
                 dbCommand.Parameters.Clear();
             }
         }
@@ -383,7 +383,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_login_id", DbType.String, login_id);
             SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            id = dbCommand.ExecuteNonQuery();
+            id = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return id;
 

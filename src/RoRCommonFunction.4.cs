@@ -340,7 +340,7 @@ namespace ClassLibrary1
 
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
 
-            Result = dbCommand.ExecuteNonQuery();
+            Result = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
 
             dbCommand.Parameters.Clear();
 
@@ -400,7 +400,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_login_id", DbType.String, loginid);
             SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-          Result = dbCommand.ExecuteNonQuery();
+          Result = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
           dbCommand.Parameters.Clear();
           return Result;
       }
@@ -468,7 +468,7 @@ namespace ClassLibrary1
                 SetInParameter(dbCommand, "@para_column_name", DbType.String, "");
             SetInParameter(dbCommand, "@para_column_value", DbType.String, ColValue);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            Result = dbCommand.ExecuteNonQuery();
+            Result = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return Result;
 
@@ -489,7 +489,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_login_id", DbType.String, loginid);
             SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-          Result = dbCommand.ExecuteNonQuery();
+          Result = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
           dbCommand.Parameters.Clear();
           return Result;
 
@@ -510,7 +510,7 @@ namespace ClassLibrary1
               SetInParameter(dbCommand, "@para_column_name", DbType.String, "");
           SetInParameter(dbCommand, "@para_column_value", DbType.String, ColValue);
           SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-          Result = dbCommand.ExecuteNonQuery();
+          Result = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
           dbCommand.Parameters.Clear();
           return Result;
       }
@@ -524,7 +524,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            Result = dbCommand.ExecuteNonQuery();
+            Result = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return Result;
         }
@@ -551,7 +551,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_login_id", DbType.String, loginid);
             SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            Result = dbCommand.ExecuteNonQuery();
+            Result = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return Result;
         }

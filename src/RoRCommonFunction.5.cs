@@ -231,7 +231,7 @@ namespace ClassLibrary1
 
             this.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
 
-            n = dbCommand.ExecuteNonQuery();
+            n = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
 
             return n;

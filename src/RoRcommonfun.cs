@@ -66,7 +66,9 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
             SetInParameter(dbCommand, "@para_order", DbType.String, Orderby);
-            return Convert.ToString(DataBaseHandler.ExecuteScalarOnConnection(dbCommand));
+            string values = Convert.ToString(DataBaseHandler.ExecuteScalarOnConnection(dbCommand));
+            dbCommand.Parameters.Clear();
+            return values;
         }
 
 
@@ -435,7 +437,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_set_column", DbType.String, SetCol);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int val = dbCommand.ExecuteNonQuery();
+            int val = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return val;
         }
@@ -480,7 +482,7 @@ namespace ClassLibrary1
                 SetInParameter(dbCommand, "@para_column_name", DbType.String, "");
             SetInParameter(dbCommand, "@para_column_value", DbType.String, ColValue);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int val = dbCommand.ExecuteNonQuery();
+            int val = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return val;
         }
@@ -493,7 +495,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_set_column", DbType.String, ColName);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, ColValue);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int val = dbCommand.ExecuteNonQuery();
+            int val = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return val;
         }
@@ -577,7 +579,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int val = dbCommand.ExecuteNonQuery();
+            int val = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return val;
         }

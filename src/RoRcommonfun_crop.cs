@@ -551,7 +551,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_set_column", DbType.String, SetCol);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int cnt = dbCommand.ExecuteNonQuery();
+            int cnt = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return cnt;
         }
@@ -600,7 +600,7 @@ namespace ClassLibrary1
             else SetInParameter(dbCommand, "@para_column_name", DbType.String, "");
             SetInParameter(dbCommand, "@para_column_value", DbType.String, ColValue);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int cnt = dbCommand.ExecuteNonQuery();
+            int cnt = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return cnt;
         }
@@ -613,7 +613,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_set_column", DbType.String, ColName);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, ColValue);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int cnt = dbCommand.ExecuteNonQuery();
+            int cnt = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return cnt;
         }
@@ -654,7 +654,7 @@ namespace ClassLibrary1
 
                 cmd.Transaction = tran;
 
-                retValue = cmd.ExecuteNonQuery();
+                retValue = DataBaseHandler.ExecuteNonQueryOnConnection(cmd);
 
                 tran.Commit();
 
@@ -722,7 +722,7 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int cnt = dbCommand.ExecuteNonQuery();
+            int cnt = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
             dbCommand.Parameters.Clear();
             return cnt;
         }

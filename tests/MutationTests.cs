@@ -84,7 +84,7 @@ namespace ClassLibrary1.Tests
             {
                 DbCommand command = ReadWriteTests.Command(connection, transaction);
                 function.funDeleteRegEntry(Db.DataBaseName, Db.Schema, "v403", 1, "S1", ref command);
-                function.funmutDealDelete(Db.DataBaseName, "haveli.mut_deal", "v403", "6", "S1", ref command);
+                Assert.Equal(2, function.funmutDealDelete(Db.DataBaseName, "haveli.mut_deal", "v403", "6", "S1", ref command));
                 transaction.Commit();
             }
             function.funDeleteRegEntry_survey_wise(Db.DataBaseName, Db.Schema, "v403", 2, "1", "", "", "", "", "", "", "", "", "S1");
@@ -119,7 +119,7 @@ namespace ClassLibrary1.Tests
             using (NpgsqlTransaction transaction = connection.BeginTransaction())
             {
                 DbCommand command = ReadWriteTests.Command(connection, transaction);
-                new RoRCommonFunction().funInsertMutEntry(Db.DataBaseName, "haveli.mut_kharedi", "ccode,pin,mut_no", "'v405','7',1", "S5", ref command);
+                Assert.Equal(1, new RoRCommonFunction().funInsertMutEntry(Db.DataBaseName, "haveli.mut_kharedi", "ccode,pin,mut_no", "'v405','7',1", "S5", ref command));
                 transaction.Commit();
             }
             Assert.Equal("7", Db.Scalar("select pin from haveli.mut_kharedi where ccode='v405' and mut_no=1"));

@@ -124,8 +124,8 @@ namespace ClassLibrary1.Tests
                 const string condition = "ccode='v303'";
 
                 command = Command(connection, transaction);
+                // Each reader leaves the command clean for the next call on it.
                 Assert.Equal("inside", new RoRcommonfun().funReturnSingleValue(Db.DataBaseName, Officers, "username", condition, "", ref command));
-                command = Command(connection, transaction);
                 Assert.Equal("inside", crop.funReturnSingleValue(Officers, "username", condition, "", ref command));
                 Assert.Equal(1, crop.funReturnSingleValueInt(Officers, "count(*)", condition, "", ref command));
                 Assert.Equal(new[] { "inside" }, Column(crop.funReturnDataSet(Officers, "username", condition, "", ref command).Tables[0]));
@@ -160,8 +160,14 @@ namespace ClassLibrary1.Tests
                 fun.funDeleteRecord(Db.DataBaseName, Officers, "ccode='v304' and username='a'"),
                 crop.funDeleteRecord(Db.DataBaseName, Officers, "ccode='v304' and username='b'") });
             function.funDeleteRecord(Db.DataBaseName, Officers, "ccode='v304' and username='c'");
+            DataBaseHandler handler = new DataBaseHandler(Db.DataBaseName, "database Connection String");
+            DbCommand delete = handler.SetCommandText("haveli.sp_delete", CommandType.StoredProcedure);
+            handler.SetInParameter(delete, "@para_table_name", DbType.String, Officers);
+            handler.SetInParameter(delete, "@para_condition_column", DbType.String, "ccode='v304' and username='d'");
+            handler.SetOutParameter(delete, "@para_id", DbType.Int32, 0);
+            Assert.Equal(1, crop.ExecuteNonQuery(delete));
 
-            Assert.Equal("d:4,e:4", Users("v304"));
+            Assert.Equal("e:4", Users("v304"));
         }
 
         private static string Audit(string ccode)
@@ -221,21 +227,23 @@ namespace ClassLibrary1.Tests
                     RoRCommonFunction function = new RoRCommonFunction();
                     string db = Db.DataBaseName;
 
-                    fun.funInserSingleValue(db, Officers, "ccode,username", "'v306','a'", ref command);
-                    fun.funInserSingleRecord(db, Officers, "ccode,username", "'v306','b'", ref command);
-                    crop.funInserSingleValue(db, Officers, "ccode,username", "'v306','c'", ref command);
-                    crop.funInserSingleRecord(db, Officers, "ccode,username", "'v306','d'", ref command);
-                    function.funInserSingleValue(db, Officers, "ccode,username", "'v306','e'", ref command);
-                    function.funInserSingleValueSevarthID_verify(db, Officers, "ccode,username", "'v306','f'", "S1", ref command);
-                    fun.funUpdateValue(db, Officers, "user_type='1'", "username in ('a','b')", ref command);
-                    crop.funUpdateValue(db, Officers, "user_type='2'", "username in ('c','d')", ref command);
-                    function.funUpdateValue(db, Officers, "user_type='3'", "username in ('e','f')", ref command);
-                    fun.funDeleteRecord(db, Officers, "ccode='v306' and username='a'", ref command);
-                    crop.funDeleteRecord(db, Officers, "ccode='v306' and username='c'", ref command);
-                    function.funDeleteRecord(db, Officers, "ccode='v306' and username='e'", ref command);
-                    function.funInserSingleValueSevarthID(db, "haveli.mutregister", "ccode,mut_no,mut_status_code", "'v306',1,1", "S2", ref command);
-                    function.funUpdateMutTables(db, "haveli.mutregister", "mut_status_code=2", "ccode='v306'", ref command, "S3");
-                    function.funDeleteRecordSevarthID(db, "haveli.mutregister", "ccode='v306'", "S4", ref command);
+                    // Each returns the rows it changed, as its own-connection form does.
+                    Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 2, 2, 2, 1, 1, 1, 1, 1, 1 }, new[] {
+                        fun.funInserSingleValue(db, Officers, "ccode,username", "'v306','a'", ref command),
+                        fun.funInserSingleRecord(db, Officers, "ccode,username", "'v306','b'", ref command),
+                        crop.funInserSingleValue(db, Officers, "ccode,username", "'v306','c'", ref command),
+                        crop.funInserSingleRecord(db, Officers, "ccode,username", "'v306','d'", ref command),
+                        function.funInserSingleValue(db, Officers, "ccode,username", "'v306','e'", ref command),
+                        function.funInserSingleValueSevarthID_verify(db, Officers, "ccode,username", "'v306','f'", "S1", ref command),
+                        fun.funUpdateValue(db, Officers, "user_type='1'", "username in ('a','b')", ref command),
+                        crop.funUpdateValue(db, Officers, "user_type='2'", "username in ('c','d')", ref command),
+                        function.funUpdateValue(db, Officers, "user_type='3'", "username in ('e','f')", ref command),
+                        fun.funDeleteRecord(db, Officers, "ccode='v306' and username='a'", ref command),
+                        crop.funDeleteRecord(db, Officers, "ccode='v306' and username='c'", ref command),
+                        function.funDeleteRecord(db, Officers, "ccode='v306' and username='e'", ref command),
+                        function.funInserSingleValueSevarthID(db, "haveli.mutregister", "ccode,mut_no,mut_status_code", "'v306',1,1", "S2", ref command),
+                        function.funUpdateMutTables(db, "haveli.mutregister", "mut_status_code=2", "ccode='v306'", ref command, "S3"),
+                        function.funDeleteRecordSevarthID(db, "haveli.mutregister", "ccode='v306'", "S4", ref command) });
 
                     command.CommandText = "select (select string_agg(username || ':' || user_type, ',' order by username) from haveli.m_officermast where ccode='v306')"
                         + " || ' ' || (select string_agg(mut_status_code || ':' || login_id, ',') from haveli.mutregister_audit where ccode='v306')";
