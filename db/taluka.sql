@@ -9,8 +9,8 @@ create table m_village_census_check (ccode text primary key, imaginary_mut_no_ch
 create table m_officermast (ccode text, username text, password text, user_type text);
 
 create table form7 (:survey, tenure_code integer, total_area_h numeric, potkharaba numeric, assessment numeric);
-create table form7_khata (:survey, khata_no text, khata_type text, fname text, mname text, lname text, total_area_h numeric,
-    potkharaba numeric, assessment numeric, anne numeric, pai numeric, marked text default '', mut_no integer);
+create table form7_khata (:survey, khata_no text, khata_type text, fname text, mname text, lname text, total_area_h numeric(18, 4),
+    potkharaba numeric(18, 4), assessment numeric, anne numeric, pai numeric, marked text default '', mut_no integer);
 create table pre_form7_khata (like form7_khata including defaults);
 create table form8a (:survey, khata_no text, total_area_h numeric, area_8a numeric, assessment_8a numeric, anne numeric,
     pai numeric, marked text);

@@ -157,8 +157,8 @@ namespace ClassLibrary1
             DbCommand dbCommand = dbhandler.SetCommandText(querystr, CommandType.Text);
             dataset = dbhandler.FillDataset(dbCommand);
             ddl.DataSource = dataset.Tables[0].DefaultView;
-            ddl.DataValueField = dataset.Tables[0].Columns[0].ColumnName;
-            ddl.DataTextField = dataset.Tables[0].Columns[1].ColumnName;
+            ddl.DataValueField = ValueField;
+            ddl.DataTextField = TextField;
             ddl.DataBind();
             ddl.Items.Insert(0, "--निवडा--");
 

@@ -91,6 +91,23 @@ namespace ClassLibrary1.Tests
         }
 
         [Fact]
+        public void FunInsertform8a_MarksAKhataWhoseAreasWereEnteredAsZero()
+        {
+            Db.Exec("insert into haveli.form7_khata (ccode, pin, khata_no, total_area_h, potkharaba, assessment, anne, pai, marked) values ('v512', '1', '7', 0, 0, 0, 0, 0, '')");
+            RoRCommonFunction function = new RoRCommonFunction();
+            DataTable owners = function.funReturnDataSet(Db.DataBaseName, "select * from haveli.form7_khata where ccode='v512'").Tables[0];
+            DataTable form8a = Table("ccode", "khata_no", "sum_total_area", "sum_area", "sum_assessment", "sum_anne", "sum_pai");
+            AddRow(form8a, "1", "v512", "7");
+            DbCommand unused = null;
+
+            function.funUpdateArea8aDS("haveli.form8a", form8a, owners, "v512", ref unused);
+            InTransaction(command => function.funInsertform8a("", "haveli.form8a", form8a, ref command));
+
+            // Taken out again, as Form8aDeletes_RemoveTheRowsTheyName counts the whole table.
+            Assert.Equal("Y", Rows("delete from haveli.form8a where ccode='v512' returning marked"));
+        }
+
+        [Fact]
         public void Form8aDeletes_RemoveTheRowsTheyName()
         {
             Db.Exec(@"insert into haveli.form8a (ccode, pin, khata_no) values
@@ -161,7 +178,7 @@ namespace ClassLibrary1.Tests
 
             InTransaction(command => Assert.Equal(1, new RoRCommonFunction().funUpdate_form7khata_area("", "haveli.form7_khata", areas, ref command)));
 
-            Assert.Equal("1:1:0,2:1:0,2:2.5:0.25", Rows("select string_agg(khata_type || ':' || total_area_h || ':' || potkharaba, ',' order by khata_type, total_area_h) from haveli.form7_khata where ccode='v509'"));
+            Assert.Equal("1:1.0000:0.0000,2:1.0000:0.0000,2:2.5000:0.2500", Rows("select string_agg(khata_type || ':' || total_area_h || ':' || potkharaba, ',' order by khata_type, total_area_h) from haveli.form7_khata where ccode='v509'"));
         }
 
         [Fact]

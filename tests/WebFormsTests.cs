@@ -51,7 +51,7 @@ namespace ClassLibrary1.Tests
                 ddl => crop.funSetDropDownList_new_template(db, ref ddl, Villages, columns, Condition, order),
                 ddl => function.funSetDropDownList(db, ref ddl, Villages, columns, Condition, order),
                 ddl => function.funSetDropDownList1(db, ref ddl, Villages, columns, Condition, order),
-                ddl => function.funSetDropDownList(db, ref ddl, Villages, columns, Condition, order, "village_name", "ccode"),
+                ddl => function.funSetDropDownList(db, ref ddl, Villages, "village_name, ccode", Condition, order, "village_name", "ccode"),
                 ddl => function.funSetDropDownList(db, ref ddl, Villages, columns, Condition, order, ""),
                 ddl => function.funSetDropDownListLinkageDB(ref ddl, Villages, columns, Condition, order),
             };
