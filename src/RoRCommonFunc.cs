@@ -182,7 +182,7 @@ namespace ClassLibrary1
                 if (total == marked) equal_mark = true;
                 else equal_mark = false;
             }
-            if (ds.Tables[0].Rows.Count > 0)
+            if (ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0]["area"] != DBNull.Value)
             {
 
                 if (Convert.ToDecimal(ds.Tables[0].Rows[0]["area"]) == 0) zero_area = true;
@@ -227,7 +227,7 @@ namespace ClassLibrary1
                 if (total == marked) equal_mark = true;
                 else equal_mark = false;
             }
-            if (ds.Tables[0].Rows.Count > 0)
+            if (ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0]["area"] != DBNull.Value)
             {
 
                 if (Convert.ToDecimal(ds.Tables[0].Rows[0]["area"]) == 0) zero_area = true;

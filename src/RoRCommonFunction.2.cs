@@ -30,9 +30,9 @@ namespace ClassLibrary1
                 pin = returnPins(row);
 
                 // This only matches documents with no mutation number yet, where this parcel
-                // appears on the seller side ('S'). The deed being registered is left out through
-                // documentnumber<>. Only documents from the same docyear are considered.
-                string query = "select distinct mn.mut_name,t1.documentnumber,t1.docyear ,t2.khata_no  from " + schema+".tblinputentry as t1 join  " + schema +".tblpartydetails as t2 on t1.documentnumber=t2.documentnumber and t1.docyear=t2.docyear join rcis_uni.tblarticlemaster as mn on mn.article_code=t1.articlecode where t1.censuscode=@ccode   and t2.pins=@pins and t1.mutationno is null and t2.partytype='S' and t2.documentnumber<>@documentnumber and t2.docyear=@docyear";
+                // appears on the seller side ('S'). Only the deed being registered (its number in
+                // its docyear) is left out.
+                string query = "select distinct mn.mut_name,t1.documentnumber,t1.docyear ,t2.khata_no  from " + schema+".tblinputentry as t1 join  " + schema +".tblpartydetails as t2 on t1.documentnumber=t2.documentnumber and t1.docyear=t2.docyear join rcis_uni.tblarticlemaster as mn on mn.article_code=t1.articlecode where t1.censuscode=@ccode   and t2.pins=@pins and t1.mutationno is null and t2.partytype='S' and (t2.documentnumber<>@documentnumber or t2.docyear<>@docyear)";
                 // A new handler and command are created for every parcel row in every pass.
                 DataBaseHandler Odbh = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
                 DataSet ds = new DataSet();
@@ -376,8 +376,8 @@ namespace ClassLibrary1
                 pins += "/" + pin8;
             }
             // Same document query as pass one of funCheckMutationOnSurveyReg: seller side, no
-            // mutation number yet, same docyear, and the current deed left out.
-            string query = "select distinct mn.mut_name,t1.documentnumber,t1.docyear ,t2.khata_no  from " + schema + ".tblinputentry as t1 join  " + schema + ".tblpartydetails as t2 on t1.documentnumber=t2.documentnumber and t1.docyear=t2.docyear join rcis_uni.tblarticlemaster as mn on mn.article_code=t1.articlecode where t1.censuscode=@ccode   and t2.pins=@pins and t1.mutationno is null and t2.partytype='S' and t2.documentnumber<>@documentnumber and t2.docyear=@docyear";
+            // mutation number yet, and the current deed left out.
+            string query = "select distinct mn.mut_name,t1.documentnumber,t1.docyear ,t2.khata_no  from " + schema + ".tblinputentry as t1 join  " + schema + ".tblpartydetails as t2 on t1.documentnumber=t2.documentnumber and t1.docyear=t2.docyear join rcis_uni.tblarticlemaster as mn on mn.article_code=t1.articlecode where t1.censuscode=@ccode   and t2.pins=@pins and t1.mutationno is null and t2.partytype='S' and (t2.documentnumber<>@documentnumber or t2.docyear<>@docyear)";
             DbCommand cmd = Odbh.SetCommandText(query, CommandType.Text);
             AddParameter(cmd, "@ccode", ccode);
             AddParameter(cmd, "@pins", pins);

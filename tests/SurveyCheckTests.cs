@@ -89,8 +89,8 @@ namespace ClassLibrary1.Tests
         {
             Db.Exec(@"insert into rcis_uni.tblarticlemaster values ('A1', 'खरेदीखत');
                 insert into haveli.m_village_census (ccode, pending_mut_no_cnt) values ('v208', 5), ('v209', 5);
-                insert into haveli.tblinputentry (documentnumber, docyear, censuscode, articlecode) values (11, 2026, 'v208', 'A1'), (12, 2026, 'v208', 'A1');
-                insert into haveli.tblpartydetails (documentnumber, docyear, pins, partytype, khata_no) values (11, 2026, '1/A', 'S', '5'), (12, 2026, '1/A', 'S', '5')");
+                insert into haveli.tblinputentry (documentnumber, docyear, censuscode, articlecode) values (11, 2026, 'v208', 'A1'), (12, 2026, 'v208', 'A1'), (12, 2025, 'v208', 'A1');
+                insert into haveli.tblpartydetails (documentnumber, docyear, pins, partytype, khata_no) values (11, 2026, '1/A', 'S', '5'), (12, 2026, '1/A', 'S', '5'), (12, 2025, '5', 'S', '5')");
             WritePendingMutation("v208", "2", 6, 6, "आदेश व दस्तावेज");
             WritePendingMutation("v208", "2", 7, 6, "खरेदी");
             WritePendingMutation("v208", "3", 8, 6, "खरेदी");
@@ -107,6 +107,8 @@ namespace ClassLibrary1.Tests
             // Pass one: the other deed of the survey, not the one being registered.
             string document = "\\nदस्त नोंद : खरेदीखत - दस्त क्र. 11- दस्त वर्ष 2026 (खाता क्र.5), \\n#";
             Assert.Equal(document, check("v208", "1"));
+            // The same number in another year is another deed, and is listed.
+            Assert.Equal("\\nदस्त नोंद : खरेदीखत - दस्त क्र. 12- दस्त वर्ष 2025 (खाता क्र.5), \\n#", check("v208", "5"));
             // Pass two (listed names) stops before pass three's names; the seller's khata is shown.
             Assert.Equal("\\nफेरफार : आदेश व दस्तावेज- फेरफार क्र. 6 (खाता क्र.21), \\n#X", check("v208", "2"));
             Assert.Equal("\\nफेरफार : खरेदी- फेरफार क्र. 8 (खाता क्र.21), \\n#W", check("v208", "3"));
@@ -124,13 +126,15 @@ namespace ClassLibrary1.Tests
         {
             Db.Exec(@"insert into rcis_uni.tblarticlemaster values ('A2', 'गहाणखत');
                 insert into haveli.m_village_census (ccode, pending_mut_no_cnt) values ('v210', 5);
-                insert into haveli.tblinputentry (documentnumber, docyear, censuscode, articlecode) values (21, 2026, 'v210', 'A2');
-                insert into haveli.tblpartydetails (documentnumber, docyear, pins, partytype) values (21, 2026, '1/B/3', 'S')");
+                insert into haveli.tblinputentry (documentnumber, docyear, censuscode, articlecode) values (21, 2026, 'v210', 'A2'), (22, 2025, 'v210', 'A2');
+                insert into haveli.tblpartydetails (documentnumber, docyear, pins, partytype) values (21, 2026, '1/B/3', 'S'), (22, 2025, '7', 'S')");
             WritePendingMutation("v210", "2", 6, 6, "खरेदी");
             RoRCommonFunction function = new RoRCommonFunction();
 
             Assert.Equal("\\nदस्त नोंद : गहाणखत - दस्त क्र. 21- दस्त वर्ष 2026, \\n",
                 function.funCheckMutationOnSurveyKharediReg(Db.DataBaseName, Db.Schema, "v210", "1", "B", "", "3", "", "", "", "", "", "5", "Ram Rao", 22, 2026));
+            Assert.Equal("\\nदस्त नोंद : गहाणखत - दस्त क्र. 22- दस्त वर्ष 2025, \\n",
+                function.funCheckMutationOnSurveyKharediReg(Db.DataBaseName, Db.Schema, "v210", "7", "", "", "", "", "", "", "", "", "5", "Ram Rao", 22, 2026));
             Assert.Equal("\\n खरेदी- फेरफार क्र. 6 (खाता क्र.21), \\nBlocked",
                 function.funCheckMutationOnSurveyKharediReg(Db.DataBaseName, Db.Schema, "v210", "2", "", "", "", "", "", "", "", "", "21", "RamRao", 22, 2026));
             Assert.Equal("",
@@ -149,7 +153,8 @@ namespace ClassLibrary1.Tests
             RoRCommonFunc func = new RoRCommonFunc();
             Func<string, string, bool> dead = (khata, report) => func.funCheckDeadKhata(Db.DataBaseName, Db.Schema, "v211", "1", "", "", "", "", "", "", "", "", khata, report);
 
-            Assert.Equal(new[] { true, false, true }, new[] { dead("1", ""), dead("2", ""), dead("3", "") });
+            // Khata 4 is not on the survey: its area sums to null, and it is not dead.
+            Assert.Equal(new[] { true, false, true, false }, new[] { dead("1", ""), dead("2", ""), dead("3", ""), dead("4", "") });
             // The preview table's area leaves out anne and pai, the regular one counts them.
             Assert.True(dead("2", "PREVIEW"));
         }
@@ -169,7 +174,7 @@ namespace ClassLibrary1.Tests
                 RoRCommonFunc func = new RoRCommonFunc();
                 Func<string, string, bool> dead = (khata, report) => func.funCheckDeadKhata(Db.Schema, "v212", "1", "", "", "", "", "", "", "", "", khata, report, ref command);
 
-                Assert.Equal(new[] { true, false, true }, new[] { dead("1", ""), dead("2", ""), dead("2", "PREVIEW") });
+                Assert.Equal(new[] { true, false, true, false }, new[] { dead("1", ""), dead("2", ""), dead("2", "PREVIEW"), dead("4", "") });
             }
         }
     }
