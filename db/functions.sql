@@ -56,12 +56,11 @@ begin
     para_id := public.run_statement('delete from ' || para_table_name || ' where ' || para_condition_column, null, null, null);
 end $$;
 
--- Callers name the condition para_condition_column or para_column_value.
-create or replace function sp_delete_em(para_table_name text, para_login_id text, para_app_name text, para_condition_column text default null,
-    para_column_value text default null, out para_id integer)
+create or replace function sp_delete_em(para_table_name text, para_login_id text, para_app_name text, para_condition_column text,
+    out para_id integer)
 language plpgsql as $$
 begin
-    para_id := public.run_statement('delete from ' || para_table_name || ' where ' || coalesce(para_condition_column, para_column_value), para_table_name, para_login_id, para_app_name);
+    para_id := public.run_statement('delete from ' || para_table_name || ' where ' || para_condition_column, para_table_name, para_login_id, para_app_name);
 end $$;
 
 -- Deletes the rows and keeps them in <table>_audit, without a login.

@@ -33,6 +33,7 @@ create table mut_kharedi_buyer (:survey, mut_no integer, fname text, mname text,
 create table mut_kharedi_seller_khata (:survey, mut_no integer, khata_no text);
 create table mut_kharedi_buyer_khata (:survey, mut_no integer, khata_no text);
 create table mut_deal (:survey, mut_no integer);
+create table mut_other_rights (:survey, mut_no integer, other_right text);
 create table mr_sign_data_pending_ferfar (:survey, mut_no integer);
 create table edit_mut (:survey, edit_mut_no integer, marked_flag text);
 create table verify_mutregister (like mutregister including defaults);

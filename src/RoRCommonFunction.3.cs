@@ -183,7 +183,7 @@ namespace ClassLibrary1
             DataBaseHandler dbHandler = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
             string loginid = func.funReturnSingleValue(DataBaseName, SchemaName + ".m_officermast", "username", "ccode=" + SqlLiteral(ccode) + " and user_type='1'", "");
             string[] tableName = { "mutregister", "mut_kharedi", "mut_kharedi_seller", "mut_kharedi_buyer", "mut_other_rights" };
-            for (int i = 0; i <= 3; i++)
+            for (int i = 0; i <= 4; i++)
             {
                 DbCommand dbCommand = dbHandler.SetCommandText(SchemaName + ".sp_delete_em", CommandType.StoredProcedure);
                 dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, SchemaName + "." + tableName[i]);
@@ -378,7 +378,7 @@ namespace ClassLibrary1
             dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_delete_em";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);            
-                SetInParameter(dbCommand, "@para_column_value", DbType.String, ColValue);
+                SetInParameter(dbCommand, "@para_condition_column", DbType.String, ColValue);
             
             SetInParameter(dbCommand, "@para_login_id", DbType.String, login_id);
             SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");

@@ -42,6 +42,7 @@ namespace ClassLibrary1.Tests
             WriteMutation("v401", 1);
             WriteMutation("v401", 2);
             WriteMutation("v401", 3);
+            Db.Exec("insert into haveli.mut_other_rights (ccode, pin, mut_no) values ('v401', '1', 2), ('v401', '1', 3)");
 
             new RoRCommonFunc().funcRollBackEntry(Db.DataBaseName, Db.Schema, "v401", 1);
             new RoRCommonFunction().funcRollBackEntry(Db.DataBaseName, Db.Schema, "v401", 2);
@@ -49,6 +50,7 @@ namespace ClassLibrary1.Tests
             Assert.Equal(new[] { "0000111", "0000111", "1111111" }, new[] { Left("v401", 1, Register), Left("v401", 2, Register), Left("v401", 3, Register) });
             Assert.Equal("1:officer:eMutation,2:officer:eMutation", Db.Scalar("select string_agg(mut_no || ':' || login_id || ':' || app_name, ',' order by mut_no) from haveli.mutregister_audit where ccode='v401'"));
             Assert.Equal(2L, Db.Scalar("select count(*) from haveli.mut_kharedi_audit where ccode='v401' and login_id='officer'"));
+            Assert.Equal("3", Db.Scalar("select string_agg(mut_no::text, ',') from haveli.mut_other_rights where ccode='v401'"));
         }
 
         [Fact]
