@@ -199,7 +199,7 @@ namespace ClassLibrary1
             string querystr = "select " + ColValue + " from " + TableName + "";
             if (Condition != "")
             {
-                querystr += " WHERE " + Condition +"And "+ccode;
+                querystr += " WHERE " + Condition +" And "+ccode;
             }
             if (Orderby != "")
             {
@@ -592,7 +592,7 @@ namespace ClassLibrary1
             int Result = 0;
             foreach (DataRow dr in dt.Rows)
             {
-                dbCommand.CommandText = "update " + tablename + " set total_area_h='" + Convert.ToString(dr["sum_total_area"]) + "',area_8a='" + Convert.ToString(dr["sum_area"]) + "',assessment_8a='" + Convert.ToString(dr["sum_assessment"]) + "',anne='" + Convert.ToString(dr["sum_anne"]) + "',pai='" + Convert.ToString(dr["sum_pai"]) + "',marked=(Case when total_area_h='0.0000' then 'Y' else '' end) where ccode='" + Convert.ToString(dr["ccode"]) + "' and pin='" + Convert.ToString(dr["pin"]) + "' and pin1='" + Convert.ToString(dr["pin1"]) + "' and pin2='" + Convert.ToString(dr["pin2"]) + "' and pin3='" + Convert.ToString(dr["pin3"]) + "' and pin4='" + Convert.ToString(dr["pin4"]) + "' and pin5='" + Convert.ToString(dr["pin5"]) + "' and pin6='" + Convert.ToString(dr["pin6"]) + "' and pin7='" + Convert.ToString(dr["pin7"]) + "' and pin8='" + Convert.ToString(dr["pin8"]) + "' and khata_no='"+Convert.ToString(dr["khata_no"])+"'";
+                dbCommand.CommandText = "update " + tablename + " set total_area_h='" + Convert.ToString(dr["sum_total_area"]) + "',area_8a='" + Convert.ToString(dr["sum_area"]) + "',assessment_8a='" + Convert.ToString(dr["sum_assessment"]) + "',anne='" + Convert.ToString(dr["sum_anne"]) + "',pai='" + Convert.ToString(dr["sum_pai"]) + "',marked=(Case when '" + Convert.ToString(dr["sum_total_area"]) + "'::numeric='0.0000' then 'Y' else '' end) where ccode='" + Convert.ToString(dr["ccode"]) + "' and pin='" + Convert.ToString(dr["pin"]) + "' and pin1='" + Convert.ToString(dr["pin1"]) + "' and pin2='" + Convert.ToString(dr["pin2"]) + "' and pin3='" + Convert.ToString(dr["pin3"]) + "' and pin4='" + Convert.ToString(dr["pin4"]) + "' and pin5='" + Convert.ToString(dr["pin5"]) + "' and pin6='" + Convert.ToString(dr["pin6"]) + "' and pin7='" + Convert.ToString(dr["pin7"]) + "' and pin8='" + Convert.ToString(dr["pin8"]) + "' and khata_no='"+Convert.ToString(dr["khata_no"])+"'";
                 Result = dbCommand.ExecuteNonQuery();
             }
 

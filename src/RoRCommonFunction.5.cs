@@ -150,6 +150,8 @@ namespace ClassLibrary1
                 dbCommand.Parameters.Clear();
                 this.SetInParameter(dbCommand, "@ccode", DbType.String, ccode);
             }
+            else
+                dbCommand.CommandText = "insert into " + InTableName + " select * from " + fromTableName;
             dbCommand.CommandType = CommandType.Text;
             dbCommand.ExecuteNonQuery();
             dbCommand.Parameters.Clear();
@@ -165,6 +167,8 @@ namespace ClassLibrary1
                 this.SetInParameter(dbCommand, "@ccode", DbType.String, ccode);
                 this.SetInParameter(dbCommand, "@khata_no", DbType.String, khata_no);
             }
+            else
+                dbCommand.CommandText = "insert into " + InTableName + " select * from " + fromTableName;
             dbCommand.CommandType = CommandType.Text;
             dbCommand.ExecuteNonQuery();
             dbCommand.Parameters.Clear();
@@ -293,14 +297,13 @@ namespace ClassLibrary1
         {
 
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String");
-            string strcommand = string.Empty;
+            string strcommand = "insert into " + InTableName + " (ccode,pin,pin1,pin2,pin3,pin4,pin5,pin6,pin7,pin8) select ccode,pin,pin1,pin2,pin3,pin4,pin5,pin6,pin7,pin8 from " + fromTableName;
             DbCommand obCommand;
 
 
             if (ccode != "")
             {
-                strcommand = "insert into " + InTableName + " (ccode,pin,pin1,pin2,pin3,pin4,pin5,pin6,pin7,pin8) select ccode,pin,pin1,pin2,pin3,pin4,pin5,pin6,pin7,pin8 from " + fromTableName +
-                           " where ccode=@ccode";
+                strcommand += " where ccode=@ccode";
 
             }
 

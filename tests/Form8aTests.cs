@@ -83,11 +83,12 @@ namespace ClassLibrary1.Tests
             InTransaction(command => function.funInsertform8a("", "haveli.form8a", form8a, ref command));
             Assert.Equal("5:1.5000:10:,6:0.0000:0:Y", Rows("select string_agg(khata_no || ':' || total_area_h || ':' || assessment_8a || ':' || marked, ',' order by khata_no) from haveli.form8a where ccode='v502'"));
 
+            form8a.Rows[0]["sum_total_area"] = "0.0000";
             form8a.Rows[1]["sum_total_area"] = "2.0000";
             form8a.Rows[1]["sum_anne"] = "16";
             InTransaction(command => function.funUpdateform8a("", "haveli.form8a", form8a, ref command));
-            // marked follows the total the row held before the update.
-            Assert.Equal("5:1.5000:8:,6:2.0000:16:Y", Rows("select string_agg(khata_no || ':' || total_area_h || ':' || anne || ':' || marked, ',' order by khata_no) from haveli.form8a where ccode='v502'"));
+            // marked follows the new total.
+            Assert.Equal("5:0.0000:8:Y,6:2.0000:16:", Rows("select string_agg(khata_no || ':' || total_area_h || ':' || anne || ':' || marked, ',' order by khata_no) from haveli.form8a where ccode='v502'"));
         }
 
         [Fact]
@@ -156,6 +157,21 @@ namespace ClassLibrary1.Tests
 
             Assert.Equal("v505/1,v505/2,v506/1", Rows("select string_agg(ccode || '/' || khata_no, ',' order by ccode, khata_no) from haveli.pre_form7_khata where ccode in ('v505', 'v506')"));
             Assert.Equal("1,2", Rows("select string_agg(pin, ',' order by pin) from haveli.form1c where ccode='v507'"));
+
+            // Without a village each copies the whole table, on a command last used for a delete.
+            Db.Exec("create table haveli.khata_copy (like haveli.form1c); create table haveli.khata_source (like haveli.form1c); insert into haveli.khata_source (ccode, pin) values ('v513', '1'), ('v514', '2')");
+            InTransaction(command =>
+            {
+                function.funDeleteccodedata("haveli.khata_copy", "v513", ref command);
+                function.funInsertform7_khata_village_wise("haveli.khata_copy", "haveli.khata_source", "", ref command);
+            });
+            InTransaction(command =>
+            {
+                function.funDeleteccodedata("haveli.khata_copy", "v515", ref command);
+                function.funInsertform7_khata_villageAndKhata_wise("haveli.khata_copy", "haveli.khata_source", "", "1", ref command);
+            });
+            function.funInsertfbefore(Db.DataBaseName, "haveli.khata_copy", "haveli.khata_source", "");
+            Assert.Equal("v513,v513,v513,v514,v514,v514", Rows("select string_agg(ccode, ',' order by ccode) from haveli.khata_copy"));
         }
 
         [Fact]
