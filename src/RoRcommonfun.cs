@@ -562,13 +562,16 @@ namespace ClassLibrary1
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
             string Colname = "login_id,form_name,date_time,error_code,error_dtls";
-            string Colvalue = "'" + EscapeLiteral(login_id) + "','" + EscapeLiteral(form_name) + "','" + EscapeLiteral(timestamp) + "','" + EscapeLiteral(error_code) + "','" + EscapeLiteral(error_dtls) + "');select error_mar from rcis_uni.error_master where error_code='" + EscapeLiteral(error_code) + "'";
+            string Colvalue = "'" + EscapeLiteral(login_id) + "','" + EscapeLiteral(form_name) + "','" + EscapeLiteral(timestamp) + "','" + EscapeLiteral(error_code) + "','" + EscapeLiteral(error_dtls) + "'";
             DbCommand dbCommand = dbhandler.SetCommandText(schema + ".sp_insert", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, "rcis_uni.error_details");
             dbhandler.SetInParameter(dbCommand, "@para_set_column", DbType.String, Colname);
             dbhandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, Colvalue);
             dbhandler.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            string ErrorStr = Convert.ToString(dbhandler.ExecuteNonQuery(dbCommand));
+            dbhandler.ExecuteNonQuery(dbCommand);
+            dbCommand = dbhandler.SetCommandText("select error_mar from rcis_uni.error_master where error_code=@error_code", CommandType.Text);
+            dbhandler.SetInParameter(dbCommand, "@error_code", DbType.String, error_code);
+            string ErrorStr = dbhandler.ExecuteScalarstring(dbCommand);
             return ErrorStr;
         }
 

@@ -126,7 +126,8 @@ namespace ClassLibrary1
             SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
             SetInParameter(dbCommand, "@para_order", DbType.String, Orderby);
-            values = ExecuteScalarstring(dbCommand);
+            values = Convert.ToString(DataBaseHandler.ExecuteScalarOnConnection(dbCommand));
+            dbCommand.Parameters.Clear();
             return values;
         }
 
@@ -706,13 +707,16 @@ namespace ClassLibrary1
         {
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
             string setCol = "login_id,form_name,date_time,error_code,error_dtls";
-            string condcol = "'" + EscapeSqlValue(login_id) + "','" + EscapeSqlValue(form_name) + "','" + EscapeSqlValue(timestamp) + "','" + EscapeSqlValue(error_code) + "','" + EscapeSqlValue(error_dtls) + "');select error_mar from rcis_uni.error_master where error_code='" + EscapeSqlValue(error_code) + "'";
+            string condcol = "'" + EscapeSqlValue(login_id) + "','" + EscapeSqlValue(form_name) + "','" + EscapeSqlValue(timestamp) + "','" + EscapeSqlValue(error_code) + "','" + EscapeSqlValue(error_dtls) + "'";
             DbCommand dbCommand = dbHandler.SetCommandText(schema + ".sp_insert", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, "rcis_uni.error_details");
             dbHandler.SetInParameter(dbCommand, "@para_set_column", DbType.String, setCol);
             dbHandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, condcol);
             dbHandler.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            string id = Convert.ToString(dbHandler.ExecuteNonQuery(dbCommand));
+            dbHandler.ExecuteNonQuery(dbCommand);
+            dbCommand = dbHandler.SetCommandText("select error_mar from rcis_uni.error_master where error_code=@error_code", CommandType.Text);
+            dbHandler.SetInParameter(dbCommand, "@error_code", DbType.String, error_code);
+            string id = dbHandler.ExecuteScalarstring(dbCommand);
             return id;
         }
         public int funDeleteRecord(string databaseName, string TableName, string Condition, ref DbCommand dbCommand)

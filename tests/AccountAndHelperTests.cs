@@ -65,12 +65,15 @@ namespace ClassLibrary1.Tests
         }
 
         [Fact]
-        public void FunInsertError_WritesTheErrorDetailRow()
+        public void FunInsertError_WritesTheErrorDetailRowAndErrorstrGivesTheMessage()
         {
+            Db.Exec("insert into rcis_uni.error_master values ('E3', 'त्रुटी')");
             Assert.Equal(1, new RoRcommonfun().funInsertError(Db.DataBaseName, Db.Schema, "u706", "Page'1", "14/12/2026 10:00", "E1", "first"));
             Assert.Equal(1, Crop().funInsertError(Db.DataBaseName, Db.Schema, "u706", "Page2", "14/12/2026 10:01", "E2", "second"));
+            Assert.Equal("त्रुटी", new RoRcommonfun().funInsertErrorstr(Db.DataBaseName, Db.Schema, "u706", "Page3", "14/12/2026 10:02", "E3", "third"));
+            Assert.Equal("त्रुटी", Crop().funInsertErrorstr(Db.DataBaseName, Db.Schema, "u706", "Page4", "14/12/2026 10:03", "E3", "fourth"));
 
-            Assert.Equal("Page'1:E1:first,Page2:E2:second", Db.Scalar("select string_agg(form_name || ':' || error_code || ':' || error_dtls, ',' order by date_time) from rcis_uni.error_details where login_id = 'u706'"));
+            Assert.Equal("Page'1:E1:first,Page2:E2:second,Page3:E3:third,Page4:E3:fourth", Db.Scalar("select string_agg(form_name || ':' || error_code || ':' || error_dtls, ',' order by date_time) from rcis_uni.error_details where login_id = 'u706'"));
         }
 
         [Fact]

@@ -76,12 +76,6 @@ namespace ClassLibrary1.Tests
                 crop.funReturnDataReader(Db.DataBaseName, Officers, "username", condition, "username"),
                 crop.funReturnDataReader1(Db.DataBaseName, Officers, "username", condition, "username") })
                 Assert.Equal(both, Column(reader));
-            // Runs on a connection of its own, opened from the village named to the constructor.
-            using (NpgsqlConnection connection = Db.Open())
-            {
-                DbCommand command = connection.CreateCommand();
-                Assert.Equal("clerk", crop.funReturnSingleValue(Db.DataBaseName, Officers, "username", condition, "username", ref command));
-            }
         }
 
         [Fact]
@@ -126,6 +120,7 @@ namespace ClassLibrary1.Tests
                 command = Command(connection, transaction);
                 // Each reader leaves the command clean for the next call on it.
                 Assert.Equal("inside", new RoRcommonfun().funReturnSingleValue(Db.DataBaseName, Officers, "username", condition, "", ref command));
+                Assert.Equal("inside", crop.funReturnSingleValue(Db.DataBaseName, Officers, "username", condition, "", ref command));
                 Assert.Equal("inside", crop.funReturnSingleValue(Officers, "username", condition, "", ref command));
                 Assert.Equal(1, crop.funReturnSingleValueInt(Officers, "count(*)", condition, "", ref command));
                 Assert.Equal(new[] { "inside" }, Column(crop.funReturnDataSet(Officers, "username", condition, "", ref command).Tables[0]));
