@@ -38,16 +38,16 @@ namespace ClassLibrary1
         public DateTime convertToMMDDYYY(string strDate)
         {
             string dt = strDate;
-            DateTime c;
-            if (DateTime.TryParseExact(dt, "dd/MM/yyyy", null, System.Globalization.DateTimeStyles.None, out c))
+            DateTime date;
+            if (DateTime.TryParseExact(dt, "dd/MM/yyyy", null, System.Globalization.DateTimeStyles.None, out date))
             {
-                 dt = c.ToString("MM/dd/yyyy");
+                 dt = date.ToString("MM/dd/yyyy");
             }
             else
             {
-                 DateTime.TryParse(dt, out c);
+                 DateTime.TryParse(dt, out date);
             }
-            return c;
+            return date;
         }
 
         public void InsertBulkROR(string db, string schema,

@@ -322,17 +322,17 @@ namespace ClassLibrary1
         public void funcRollBackEntry_verify(string DataBaseName, string SchemaName, string ccode, int mut_no)////for verify Children
         {
             DataBaseHandler dbHandlerMutation = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
-            string[] Mutations = { "verify_mutregister", "verify_mut_kharedi", "verify_mut_kharedi_seller", "verify_mut_kharedi_buyer", "verify_mut_kharedi_buyer_khata", "verify_mut_kharedi_seller_khata", "preview_comments" };
+            string[] tableName = { "verify_mutregister", "verify_mut_kharedi", "verify_mut_kharedi_seller", "verify_mut_kharedi_buyer", "verify_mut_kharedi_buyer_khata", "verify_mut_kharedi_seller_khata", "preview_comments" };
 
             for (int i = 0; i <= 6; i++)
             {
-                DbCommand dbDeleteMUTAR = dbHandlerMutation.SetCommandText(SchemaName + ".sp_delete", CommandType.StoredProcedure);
-                dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_table_name", DbType.String, SchemaName + "." + Mutations[i]);
-                dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_condition_column", DbType.String, "ccode=" + SqlLiteral(ccode) + " and mut_no=" + mut_no);
-                dbHandlerMutation.SetOutParameter(dbDeleteMUTAR, "@para_id", DbType.Int32, 0);
+                DbCommand dbCommand = dbHandlerMutation.SetCommandText(SchemaName + ".sp_delete", CommandType.StoredProcedure);
+                dbHandlerMutation.SetInParameter(dbCommand, "@para_table_name", DbType.String, SchemaName + "." + tableName[i]);
+                dbHandlerMutation.SetInParameter(dbCommand, "@para_condition_column", DbType.String, "ccode=" + SqlLiteral(ccode) + " and mut_no=" + mut_no);
+                dbHandlerMutation.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
 
-                int result = dbHandlerMutation.ExecuteNonQuery(dbDeleteMUTAR);
-                dbDeleteMUTAR.Parameters.Clear();
+                int result = dbHandlerMutation.ExecuteNonQuery(dbCommand);
+                dbCommand.Parameters.Clear();
             }
         }
 
@@ -340,17 +340,17 @@ namespace ClassLibrary1
         public void funcRollBackEntry_verify_reentry(string DataBaseName, string SchemaName, string ccode, int mut_no)////for verify Children
         {
             DataBaseHandler dbHandlerMutation = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
-            string[] Mutations = { "verify_mutregister", "verify_mut_kharedi", "verify_mut_kharedi_seller", "verify_mut_kharedi_buyer", "verify_mut_kharedi_buyer_khata", "verify_mut_kharedi_seller_khata" };
+            string[] tableName = { "verify_mutregister", "verify_mut_kharedi", "verify_mut_kharedi_seller", "verify_mut_kharedi_buyer", "verify_mut_kharedi_buyer_khata", "verify_mut_kharedi_seller_khata" };
 
             for (int i = 0; i <= 5; i++)
             {
-                DbCommand dbDeleteMUTAR = dbHandlerMutation.SetCommandText(SchemaName + ".sp_delete", CommandType.StoredProcedure);
-                dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_table_name", DbType.String, SchemaName + "." + Mutations[i]);
-                dbHandlerMutation.SetInParameter(dbDeleteMUTAR, "@para_condition_column", DbType.String, "ccode=" + SqlLiteral(ccode) + " and mut_no=" + mut_no);
-                dbHandlerMutation.SetOutParameter(dbDeleteMUTAR, "@para_id", DbType.Int32, 0);
+                DbCommand dbCommand = dbHandlerMutation.SetCommandText(SchemaName + ".sp_delete", CommandType.StoredProcedure);
+                dbHandlerMutation.SetInParameter(dbCommand, "@para_table_name", DbType.String, SchemaName + "." + tableName[i]);
+                dbHandlerMutation.SetInParameter(dbCommand, "@para_condition_column", DbType.String, "ccode=" + SqlLiteral(ccode) + " and mut_no=" + mut_no);
+                dbHandlerMutation.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
 
-                int result = dbHandlerMutation.ExecuteNonQuery(dbDeleteMUTAR);
-                dbDeleteMUTAR.Parameters.Clear();
+                int result = dbHandlerMutation.ExecuteNonQuery(dbCommand);
+                dbCommand.Parameters.Clear();
             }
         }
 

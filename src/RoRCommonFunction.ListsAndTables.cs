@@ -427,16 +427,16 @@ namespace ClassLibrary1
         }
         public string ConvertToMDY(string dateDMY)
         {
-            string[] a = new string[3];
+            string[] arrdate = new string[3];
             if (dateDMY.Contains("/"))
             {
-                a = dateDMY.Split('/');
+                arrdate = dateDMY.Split('/');
             }
             if (dateDMY.Contains("-"))
             {
-                a = dateDMY.Split('-');
+                arrdate = dateDMY.Split('-');
             }
-           string DateMDY = (a[1]+'/'+a[0]+'/'+a[2]);
+           string DateMDY = (arrdate[1]+'/'+arrdate[0]+'/'+arrdate[2]);
             return  DateMDY;
         }
         public int funReturnSingleValueInt(string databaseName, string TableName, string ColValue, string Condition, string Orderby)

@@ -701,10 +701,10 @@ namespace ClassLibrary1
         }
         public int funreturnImgMutNo(string DataBaseName, string SchemaName, string vccode, ref DbCommand dbcommand)
         {
-            RoRcommonfunedit objrcommo = new RoRcommonfunedit();
+            RoRcommonfunedit objclscommonfunedit = new RoRcommonfunedit();
             bool Is_Quest_Entry_Done = true;
             int ImgMutNo = 100000;
-            Is_Quest_Entry_Done = Convert.ToBoolean(objrcommo.funReturnSingleValue(SchemaName + ".m_village_census_check", "imaginary_mut_no_check", "ccode  ='" + EscapeLiteral(vccode) + "'", "imaginary_mut_no_check", ref dbcommand));
+            Is_Quest_Entry_Done = Convert.ToBoolean(objclscommonfunedit.funReturnSingleValue(SchemaName + ".m_village_census_check", "imaginary_mut_no_check", "ccode  ='" + EscapeLiteral(vccode) + "'", "imaginary_mut_no_check", ref dbcommand));
             if (!Is_Quest_Entry_Done)
             {
                 ImgMutNo = 5000000;

@@ -513,8 +513,8 @@ namespace ClassLibrary1
             dbHandler.SetInParameter(dbCommand, "@para_set_column", DbType.String, setColumn);
             dbHandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, cond);
             dbHandler.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int strCnt = dbHandler.ExecuteNonQuery(dbCommand);
-            if (strCnt > 0)
+            int cnt = dbHandler.ExecuteNonQuery(dbCommand);
+            if (cnt > 0)
                 lblerror.Text = "Paswword Updated";
             else
                 lblerror.Text = "Password Not Changed";
@@ -895,18 +895,18 @@ namespace ClassLibrary1
         }
         public int funreturnImgMutNo(string DataBaseName, string SchemaName, string vccode)
         {
-            bool isFetchsurvey = true;
-            int IniCnt_name = 100000;
-            isFetchsurvey = Convert.ToBoolean(funReturnSingleValue(DataBaseName, SchemaName + ".m_village_census_check", "imaginary_mut_no_check", "ccode  ='" + EscapeSqlValue(vccode) + "'", "imaginary_mut_no_check"));
-            if (!isFetchsurvey)
+            bool Is_Quest_Entry_Done = true;
+            int ImgMutNo = 100000;
+            Is_Quest_Entry_Done = Convert.ToBoolean(funReturnSingleValue(DataBaseName, SchemaName + ".m_village_census_check", "imaginary_mut_no_check", "ccode  ='" + EscapeSqlValue(vccode) + "'", "imaginary_mut_no_check"));
+            if (!Is_Quest_Entry_Done)
             {
-                IniCnt_name = 5000000;
+                ImgMutNo = 5000000;
             }
             else
             {
-                IniCnt_name = 100000;
+                ImgMutNo = 100000;
             }
-            return IniCnt_name;
+            return ImgMutNo;
         }
     }
 }
