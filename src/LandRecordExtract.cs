@@ -60,7 +60,7 @@ namespace ClassLibrary1
                 // The log entry carries the method name, the failing member and the stack text
                 // after its last space. The host is the first '#'-separated part of DataBaseName
                 // with "host=" removed.
-                string exref = new RoRExceptionHandling().Setex(ex, "Class1", "", MethodBase.GetCurrentMethod().Name + "#" + ex.TargetSite.Name + "#" + ex.StackTrace.Substring(ex.StackTrace.LastIndexOf(' ')), Convert.ToString(DataBaseName).Split('#')[0].Replace("host=", ""), string.Empty, vccode, string.Empty);
+                string exref = new RoRExceptionHandling().Setex(ex, "Class1", "", MethodBase.GetCurrentMethod().Name + "#" + ex.TargetSite.Name + "#" + ex.StackTrace.Substring(ex.StackTrace.LastIndexOf(' ')), DataBaseName.Split('#')[0].Replace("host=", ""), string.Empty, vccode, string.Empty);
                 DataSet dserror = new DataSet();
                 DataTable dtError = new DataTable();
                 dtError.Columns.Add(new DataColumn("ErrorMessage", typeof(string)));
@@ -104,7 +104,7 @@ namespace ClassLibrary1
             }
             catch (Exception ex)
             {
-                string exref = new RoRExceptionHandling().Setex(ex, "Class1", "", MethodBase.GetCurrentMethod().Name + "#" + ex.TargetSite.Name + "#" + ex.StackTrace.Substring(ex.StackTrace.LastIndexOf(' ')), Convert.ToString(DataBaseName).Split('#')[0].Replace("host=", ""), string.Empty, vccode, string.Empty);
+                string exref = new RoRExceptionHandling().Setex(ex, "Class1", "", MethodBase.GetCurrentMethod().Name + "#" + ex.TargetSite.Name + "#" + ex.StackTrace.Substring(ex.StackTrace.LastIndexOf(' ')), DataBaseName.Split('#')[0].Replace("host=", ""), string.Empty, vccode, string.Empty);
                 DataSet dserror = new DataSet();
                 DataTable dtError = new DataTable();
                 dtError.Columns.Add(new DataColumn("ErrorMessage", typeof(string)));

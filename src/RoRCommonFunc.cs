@@ -20,7 +20,7 @@ namespace ClassLibrary1
         public DataSet funSetGridList(string databaseName, ref System.Web.UI.WebControls.GridView gdv, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler objdb = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand objcmd = objdb.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand objcmd = objdb.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             objdb.SetInParameter(objcmd, "@para_table_name", DbType.String, TableName);
             objdb.SetInParameter(objcmd, "@para_column_name", DbType.String, ColValue);
             objdb.SetInParameter(objcmd, "@para_condition_value", DbType.String, Condition);

@@ -440,7 +440,7 @@ namespace ClassLibrary1
         public int funReturnSingleValueInteger(string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbHandler = new DataBaseHandler("Linkage Connection String1");
-            DbCommand dbcmd = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbcmd = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbcmd, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbcmd, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbcmd, "@para_condition_value", DbType.String, Condition);

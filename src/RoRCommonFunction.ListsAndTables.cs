@@ -331,7 +331,7 @@ namespace ClassLibrary1
 
             int Result = 0;
 
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_update";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_update";
            dbCommand.CommandType = CommandType.StoredProcedure;
 
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
@@ -351,7 +351,7 @@ namespace ClassLibrary1
       {
           DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "Tahsil Connection String");
 
-          DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_update", CommandType.StoredProcedure);
+          DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_update", CommandType.StoredProcedure);
 
 
           dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
@@ -371,7 +371,7 @@ namespace ClassLibrary1
       {
           DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "Tahsil Connection String");
 
-          DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_update", CommandType.StoredProcedure);
+          DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_update", CommandType.StoredProcedure);
 
      
 
@@ -391,7 +391,7 @@ namespace ClassLibrary1
         public int funUpdateMutTables(string databaseName, string TableName, string SetCol, string Condition, ref DbCommand dbCommand,string loginid)
       {
           int Result = 0;
-          dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_update_em";
+          dbCommand.CommandText = TableName.Split('.')[0] + ".sp_update_em";
           dbCommand.CommandType = CommandType.StoredProcedure;
 
           SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
@@ -444,7 +444,7 @@ namespace ClassLibrary1
 
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "712 Connection String");
 
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
            
 
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
@@ -458,7 +458,7 @@ namespace ClassLibrary1
         {
             int Result = 0;
            
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_insert";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_insert";
             dbCommand.CommandType = CommandType.StoredProcedure;
 
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
@@ -477,7 +477,7 @@ namespace ClassLibrary1
       {
           int Result = 0;
 
-          dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_insert_em";
+          dbCommand.CommandText = TableName.Split('.')[0] + ".sp_insert_em";
           dbCommand.CommandType = CommandType.StoredProcedure;
 
           SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
@@ -500,7 +500,7 @@ namespace ClassLibrary1
       {
           int Result = 0;
 
-          dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_insert";
+          dbCommand.CommandText = TableName.Split('.')[0] + ".sp_insert";
           dbCommand.CommandType = CommandType.StoredProcedure;
 
           SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
@@ -519,7 +519,7 @@ namespace ClassLibrary1
         {
 
             int Result = 0;
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_delete";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_delete";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
@@ -544,7 +544,7 @@ namespace ClassLibrary1
         public int funDeleteRecordSevarthID(string databaseName, string TableName, string Condition,string loginid, ref DbCommand dbCommand)
         {
             int Result = 0;
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_delete_em";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_delete_em";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
@@ -561,7 +561,7 @@ namespace ClassLibrary1
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
             
 
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbhandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);

@@ -18,7 +18,7 @@ namespace ClassLibrary1
             db = new DataBaseHandler(databaseName, "Tahsil Connection String");
             System.Data.Common.DbCommand dbCommand;
             int id;
-            dbCommand = db.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_update_em", CommandType.StoredProcedure);
+            dbCommand = db.SetCommandText(TableName.Split('.')[0] + ".sp_update_em", CommandType.StoredProcedure);
             db.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             db.SetInParameter(dbCommand, "@para_set_column", DbType.String, SetCol);
             db.SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
@@ -38,7 +38,7 @@ namespace ClassLibrary1
             db = new DataBaseHandler(databaseName, "LRSRO Connection StringMutation");
             System.Data.Common.DbCommand dbCommand;
             int id;
-            dbCommand = db.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_insert", CommandType.StoredProcedure);
+            dbCommand = db.SetCommandText(TableName.Split('.')[0] + ".sp_insert", CommandType.StoredProcedure);
             db.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             if (ColName != "")
                 db.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColName);
@@ -69,7 +69,7 @@ namespace ClassLibrary1
             db = new DataBaseHandler(databaseName, "LRSRO Connection StringMutation");
             System.Data.Common.DbCommand dbCommand;
             int id;
-            dbCommand = db.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_insert_em", CommandType.StoredProcedure);
+            dbCommand = db.SetCommandText(TableName.Split('.')[0] + ".sp_insert_em", CommandType.StoredProcedure);
             db.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             if (ColName != "")
                 db.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColName);
@@ -198,7 +198,7 @@ namespace ClassLibrary1
         //inser mutation entry (Temp)
         public int funInsertMutEntry(string databaseName, string TableName, string ColName, string ColValue, string loginid, ref System.Data.Common.DbCommand dbCommand)
         {
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_insert_em";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_insert_em";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             if (ColName != "")
@@ -373,9 +373,9 @@ namespace ClassLibrary1
             int id = 0;
             string ColName = "ccode,mut_no";
 
-            string ColValue = "ccode=" + SqlLiteral(Convert.ToString(ccode)) + " and mut_no=" + Convert.ToInt32(mutno) + "";
+            string ColValue = "ccode=" + SqlLiteral(ccode) + " and mut_no=" + Convert.ToInt32(mutno) + "";
 
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_delete_em";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_delete_em";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);            
                 SetInParameter(dbCommand, "@para_condition_column", DbType.String, ColValue);
@@ -394,7 +394,7 @@ namespace ClassLibrary1
             DataBaseHandler db;
             db = new DataBaseHandler(databaseName, "database Connection String");
             System.Data.Common.DbCommand dbCommand;
-            dbCommand = db.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            dbCommand = db.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             db.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             db.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             db.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);

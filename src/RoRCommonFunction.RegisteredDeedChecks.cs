@@ -20,9 +20,8 @@ namespace ClassLibrary1
             // Collects text from every pass. Because of this, the document lines from pass one are
             // kept even when a mutation pass returns early.
             string retVal = "";
-            foreach (DataRow prow in dt_pins.Rows)
+            foreach (DataRow row in dt_pins.Rows)
             {
-                DataRow row = (DataRow)prow;
                 string pin = "";
 
                 // The returned string is bound to @pins. It must match the format stored in
@@ -47,7 +46,7 @@ namespace ClassLibrary1
                 {
                     // This assumes FillDataset returns at least one table whenever the DataSet is
                     // not null.
-                    if (Convert.ToInt32(ds.Tables[0].Rows.Count) > 0)
+                    if (ds.Tables[0].Rows.Count > 0)
                     {
                         // "\\n" in C# is a backslash followed by 'n', not a line break. The caller
                         // receives those two characters literally.
@@ -72,9 +71,8 @@ namespace ClassLibrary1
             // Pass two only counts mutations of type 6 or 8 whose names appear in the first list.
             // It returns at the first parcel with any match, so later parcels are not checked in
             // this pass.
-            foreach (DataRow prow in dt_pins.Rows)
+            foreach (DataRow row in dt_pins.Rows)
             {
-                DataRow row = (DataRow)prow;
                 string pin = "";
 
                 pin = returnPins(row);
@@ -128,7 +126,7 @@ namespace ClassLibrary1
 
                 if (ds != null)
                 {
-                    if (Convert.ToInt32(ds.Tables[0].Rows.Count) > 0)
+                    if (ds.Tables[0].Rows.Count > 0)
                     {
                         retVal = retVal + "\\n";
                         foreach (DataRow row1 in ds.Tables[0].Rows)
@@ -155,9 +153,8 @@ namespace ClassLibrary1
             }
             // Pass three is reached only when pass two found nothing for any parcel. It uses the
             // second list of mutation names and still requires type 6 or 8.
-            foreach (DataRow prow in dt_pins.Rows)
+            foreach (DataRow row in dt_pins.Rows)
             {
-                DataRow row = (DataRow)prow;
                 string pin = "";
 
                 pin = returnPins(row);
@@ -207,7 +204,7 @@ namespace ClassLibrary1
 
                 if (ds != null)
                 {
-                    if (Convert.ToInt32(ds.Tables[0].Rows.Count) > 0)
+                    if (ds.Tables[0].Rows.Count > 0)
                     {
                         retVal = retVal + "\\n";
                         foreach (DataRow row1 in ds.Tables[0].Rows)
@@ -234,9 +231,8 @@ namespace ClassLibrary1
             // Pass four has no name or type filter, so any pending eMutation entry matches. A hit
             // here can only be a mutation that passes two and three did not select, for example
             // one outside types 6 and 8 or with a name in neither list.
-            foreach (DataRow prow in dt_pins.Rows)
+            foreach (DataRow row in dt_pins.Rows)
             {
-                DataRow row = (DataRow)prow;
                 string pin = "";
 
                 pin = returnPins(row);
@@ -284,7 +280,7 @@ namespace ClassLibrary1
 
                 if (ds != null)
                 {
-                    if (Convert.ToInt32(ds.Tables[0].Rows.Count) > 0)
+                    if (ds.Tables[0].Rows.Count > 0)
                     {
                         retVal = retVal + "\\n";
                         foreach (DataRow row1 in ds.Tables[0].Rows)
@@ -387,7 +383,7 @@ namespace ClassLibrary1
 
             if (ds != null)
             {
-                if (Convert.ToInt32(ds.Tables[0].Rows.Count) > 0)
+                if (ds.Tables[0].Rows.Count > 0)
                 {
                     retVal = retVal + "\\n";
                     foreach (DataRow row1 in ds.Tables[0].Rows)
@@ -462,7 +458,7 @@ namespace ClassLibrary1
 
             if (ds != null)
             {
-                if (Convert.ToInt32(ds.Tables[0].Rows.Count) > 0)
+                if (ds.Tables[0].Rows.Count > 0)
                 {
                     retVal = retVal + "\\n";
                     foreach (DataRow row1 in ds.Tables[0].Rows)

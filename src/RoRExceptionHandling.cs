@@ -160,7 +160,7 @@ namespace ClassLibrary1
                 // DataBaseHandler.
                 foreach (ConnectionStringSettings cs in ConfigurationManager.ConnectionStrings)
                 {
-                    if (cs.Name.ToLower().Contains("linkage") && cs.ConnectionString.ToString().ToLower().Contains("link"))
+                    if (cs.Name.ToLower().Contains("linkage") && cs.ConnectionString.ToLower().Contains("link"))
                     {
                         connString = cs.Name;
                     }
@@ -186,7 +186,7 @@ namespace ClassLibrary1
                 AddParameter(dbcommand, "@web_ip", web_ip);
                 AddParameter(dbcommand, "@ccode", ccode);
                 AddParameter(dbcommand, "@mut_no", mut_no);
-                sr = Convert.ToInt64(dh.ExecuteScalar(dbcommand));
+                sr = dh.ExecuteScalar(dbcommand);
 
                 return sr;
             }

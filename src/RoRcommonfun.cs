@@ -61,7 +61,7 @@ namespace ClassLibrary1
         public string funReturnSingleValue(string databaseName, string TableName, string ColValue, string Condition, string Orderby, ref DbCommand dbCommand)
         {
             dbCommand.CommandType = CommandType.StoredProcedure;
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_select";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_select";
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -75,7 +75,7 @@ namespace ClassLibrary1
         public string funReturnSingleValue(string databaseName, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbhandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -133,7 +133,7 @@ namespace ClassLibrary1
         public int funReturnSingleValueInt(string databaseName, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbhandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -166,7 +166,7 @@ namespace ClassLibrary1
         public void funSetDropDownListNew(string databaseName, ref DropDownList ddl, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbhandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -216,7 +216,7 @@ namespace ClassLibrary1
         public DataSet funSetDropDownList(string databaseName, ref DropDownList ddl, string TableName, string ColValue, string Condition, string Orderby, string str)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbhandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -236,7 +236,7 @@ namespace ClassLibrary1
         public void funSetDropDownList(string databaseName, ref DropDownList ddl, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbhandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -253,7 +253,7 @@ namespace ClassLibrary1
         public void funSetDropDownList_new_template(string databaseName, ref DropDownList ddl, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbhandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -270,7 +270,7 @@ namespace ClassLibrary1
         public DataSet funReturnDataSet(string databaseName, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
 
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
@@ -282,7 +282,7 @@ namespace ClassLibrary1
         public DataSet funReturnDataSet(string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbhandler = new DataBaseHandler("Linkage Connection String1");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
 
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
@@ -315,7 +315,7 @@ namespace ClassLibrary1
         public DataSet funSetGridList(string databaseName, ref GridView gdv, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbhandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -397,7 +397,7 @@ namespace ClassLibrary1
             string pass = "password='" + EscapeLiteral(newPass) + "'";
             string condition = "username='" + EscapeLiteral(userId) + "' and password='" + EscapeLiteral(oldPass) + "'";
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(tableName.Split('.')[0].ToString() + ".sp_update", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(tableName.Split('.')[0] + ".sp_update", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, tableName);
             dbhandler.SetInParameter(dbCommand, "@para_set_column", DbType.String, pass);
             dbhandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, condition);
@@ -421,7 +421,7 @@ namespace ClassLibrary1
         public int funUpdateValue1(string databaseName, string TableName, string SetCol, string Condition)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_update", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_update", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_set_column", DbType.String, SetCol);
             dbhandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
@@ -432,7 +432,7 @@ namespace ClassLibrary1
         {
 
             dbCommand.CommandType = CommandType.StoredProcedure;
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_update";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_update";
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_set_column", DbType.String, SetCol);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
@@ -473,7 +473,7 @@ namespace ClassLibrary1
 
         public int funInserSingleValue(string databaseName, string TableName, string ColName, string ColValue, ref DbCommand dbCommand)
         {
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_insert";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_insert";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             if (ColName != "")
@@ -490,7 +490,7 @@ namespace ClassLibrary1
         public int funInserSingleRecord(string databaseName, string TableName, string ColName, string ColValue, ref DbCommand dbCommand)
         {
             dbCommand.CommandType = CommandType.StoredProcedure;
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_insert";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_insert";
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_set_column", DbType.String, ColName);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, ColValue);
@@ -503,7 +503,7 @@ namespace ClassLibrary1
         public int funInserSingleRecord(string databaseName, string TableName, string ColName, string ColValue)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_insert", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_insert", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_set_column", DbType.String, ColName);
             dbhandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, ColValue);
@@ -577,7 +577,7 @@ namespace ClassLibrary1
 
         public int funDeleteRecord(string databaseName, string TableName, string Condition, ref DbCommand dbCommand)
         {
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_delete";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_delete";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
@@ -589,7 +589,7 @@ namespace ClassLibrary1
         public int funDeleteRecord(string databaseName, string TableName, string Condition)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_delete", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_delete", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
             dbhandler.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
@@ -599,7 +599,7 @@ namespace ClassLibrary1
         public int funDeleteRecord(string TableName, string Condition)
         {
             DataBaseHandler dbhandler = new DataBaseHandler("Linkage Connection String1");
-            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_delete", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbhandler.SetCommandText(TableName.Split('.')[0] + ".sp_delete", CommandType.StoredProcedure);
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
             dbhandler.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);

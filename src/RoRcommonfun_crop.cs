@@ -94,11 +94,11 @@ namespace ClassLibrary1
                 string[] arrDate;
                 arrDate = strDate.Split(new char[] { '/', '-' });
                 string strNewDate = arrDate[1] + "/" + arrDate[0] + "/" + arrDate[2];
-                return Convert.ToString(strNewDate);
+                return strNewDate;
             }
             catch
             {
-                return Convert.ToString(strDate);
+                return strDate;
             }
         }
 
@@ -121,7 +121,7 @@ namespace ClassLibrary1
         {
             string values = "";
             dbCommand.CommandType = CommandType.StoredProcedure;
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_select";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_select";
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -135,7 +135,7 @@ namespace ClassLibrary1
         {
             string values = "";
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -220,7 +220,7 @@ namespace ClassLibrary1
         {
             int values = 0;
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -264,7 +264,7 @@ namespace ClassLibrary1
         {
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
 
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -314,7 +314,7 @@ namespace ClassLibrary1
         {
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
 
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -331,7 +331,7 @@ namespace ClassLibrary1
         public void funSetDropDownList(string databaseName, ref DropDownList ddl, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -349,7 +349,7 @@ namespace ClassLibrary1
         public void funSetDropDownList_new_template(string databaseName, ref DropDownList ddl, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -367,7 +367,7 @@ namespace ClassLibrary1
         {
             DataSet ds = new DataSet();
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -379,7 +379,7 @@ namespace ClassLibrary1
         {
             DataSet ds = new DataSet();
             DataBaseHandler dbHandler = new DataBaseHandler(Linkage_Connection_String);
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -413,7 +413,7 @@ namespace ClassLibrary1
         public DataSet funSetGridList(string databaseName, ref GridView gdv, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_select", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
@@ -508,7 +508,7 @@ namespace ClassLibrary1
             string setColumn = "password='" + EscapeSqlValue(newPass) + "'";
             string cond = "username='" + EscapeSqlValue(userId) + "' and password='" + EscapeSqlValue(oldPass) + "'";
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
-            DbCommand dbCommand = dbHandler.SetCommandText(tableName.Split('.')[0].ToString() + ".sp_update", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(tableName.Split('.')[0] + ".sp_update", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, tableName);
             dbHandler.SetInParameter(dbCommand, "@para_set_column", DbType.String, setColumn);
             dbHandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, cond);
@@ -535,7 +535,7 @@ namespace ClassLibrary1
         public int funUpdateValue1(string databaseName, string TableName, string SetCol, string Condition)
         {
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_update", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_update", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_set_column", DbType.String, SetCol);
             dbHandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
@@ -547,7 +547,7 @@ namespace ClassLibrary1
         public int funUpdateValue(string databaseName, string TableName, string SetCol, string Condition, ref DbCommand dbCommand)
         {
             dbCommand.CommandType = CommandType.StoredProcedure;
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_update";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_update";
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_set_column", DbType.String, SetCol);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
@@ -593,7 +593,7 @@ namespace ClassLibrary1
         public int funInserSingleValue(string databaseName, string TableName, string ColName, string ColValue, ref DbCommand dbCommand)
         {
 
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_insert";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_insert";
             dbCommand.CommandType = CommandType.StoredProcedure;
 
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
@@ -609,7 +609,7 @@ namespace ClassLibrary1
         public int funInserSingleRecord(string databaseName, string TableName, string ColName, string ColValue, ref DbCommand dbCommand)
         {
             dbCommand.CommandType = CommandType.StoredProcedure;
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_insert";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_insert";
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_set_column", DbType.String, ColName);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, ColValue);
@@ -623,7 +623,7 @@ namespace ClassLibrary1
         {
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
 
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_insert", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_insert", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_set_column", DbType.String, ColName);
             dbHandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, ColValue);
@@ -721,7 +721,7 @@ namespace ClassLibrary1
         }
         public int funDeleteRecord(string databaseName, string TableName, string Condition, ref DbCommand dbCommand)
         {
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_delete";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_delete";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
@@ -735,7 +735,7 @@ namespace ClassLibrary1
         {
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
 
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_delete", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_delete", CommandType.StoredProcedure);
 
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
@@ -747,7 +747,7 @@ namespace ClassLibrary1
         {
             DataBaseHandler dbHandler = new DataBaseHandler(Linkage_Connection_String);
 
-            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0].ToString() + ".sp_delete", CommandType.StoredProcedure);
+            DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_delete", CommandType.StoredProcedure);
 
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
@@ -759,7 +759,7 @@ namespace ClassLibrary1
         public int funReturnSingleValueInt(string TableName, string ColValue, string Condition, string Orderby, ref DbCommand dbCommand)
         {
             int values = 0;
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_select";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_select";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
@@ -773,7 +773,7 @@ namespace ClassLibrary1
         public string funReturnSingleValue(string TableName, string ColValue, string Condition, string Orderby, ref DbCommand dbCommand)
         {
             string values = "";
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_select";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_select";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
@@ -788,7 +788,7 @@ namespace ClassLibrary1
         public DataSet funReturnDataSet(string TableName, string ColValue, string Condition, string Orderby, ref DbCommand dbCommand)
         {
             string values = "";
-            dbCommand.CommandText = TableName.Split('.')[0].ToString() + ".sp_select";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_select";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
