@@ -80,7 +80,7 @@ namespace ClassLibrary1
         {
             try
             {
-                DataSet dsCrop = new DataSet();
+                DataSet dsCrop;
                 // Result is kept in the shared field and also chooses between the crop and regular
                 // queries below.
                 phase2status = objclscommonfunedit.phase2status(DataBaseName, SchemaName,taluka_code);

@@ -84,7 +84,7 @@ namespace ClassLibrary1
             objdb.SetInParameter(objcmd, "@para_pin7", DbType.String, pn7);
             objdb.SetInParameter(objcmd, "@para_pin8", DbType.String, pn8);
 
-            int result = objdb.ExecuteNonQuery(objcmd);
+            objdb.ExecuteNonQuery(objcmd);
 
 
         }
@@ -114,7 +114,7 @@ namespace ClassLibrary1
                     objdb.SetInParameter(objcmd, "@para_app_name", DbType.String, "eMutation");
                     objdb.SetOutParameter(objcmd, "@para_id", DbType.Int32, 0);
                   
-                    int result = objdb.ExecuteNonQuery(objcmd);
+                    objdb.ExecuteNonQuery(objcmd);
                     objcmd.Parameters.Clear();
                 
                 }
@@ -164,7 +164,7 @@ namespace ClassLibrary1
             bool zero_area = false;
             bool equal_mark = false;
             RoRcommonfun rorCommon = new RoRcommonfun();
-            DataSet ds = new DataSet();
+            DataSet ds;
             if (reportType == "PREVIEW")
             {
                 total = rorCommon.funReturnSingleValueInt(DataBaseName, SchemaName + ".pre_form7_khata", "count(*)", @"ccode   = '" + ccode + @"' and pin =  '" + pin + @"' and pin1 = '" + pin1 + @"' and pin2 = '" + pin2 + @"' and pin3 = '" + pin3 + @"' and pin4 = '" + pin4 + @"' and pin5 = '" + pin5 + @"' and pin6 = '" + pin6 + @"' and pin7 = '" + pin7 + @"' and pin8 = '" + pin8 + @"' and  khata_no='" + khata_no + @"'   ", "");
@@ -209,7 +209,7 @@ namespace ClassLibrary1
             bool zero_area = false;
             bool equal_mark = false;
             RoRcommonfunedit rorCommon = new RoRcommonfunedit();
-            DataSet ds = new DataSet();
+            DataSet ds;
             if (reportType == "PREVIEW")
             {
                 total = rorCommon.funReturnSingleValueInt( SchemaName + ".pre_form7_khata", "count(*)", @"ccode   = '" + ccode + @"' and pin =  '" + pin + @"' and pin1 = '" + pin1 + @"' and pin2 = '" + pin2 + @"' and pin3 = '" + pin3 + @"' and pin4 = '" + pin4 + @"' and pin5 = '" + pin5 + @"' and pin6 = '" + pin6 + @"' and pin7 = '" + pin7 + @"' and pin8 = '" + pin8 + @"' and  khata_no='" + khata_no + @"'   ", "", ref dbcommand);

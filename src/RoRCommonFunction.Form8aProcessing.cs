@@ -109,9 +109,7 @@ namespace ClassLibrary1
             dbCommand.Parameters.Clear();
             if (ccode != "")
             {
-                String name = TableName;
-                String[] rnnann = name.Split('.');
-                if (rnnann[1] == "form8a")
+                if (TableName.Split('.')[1] == "form8a")
                 {
                     dbCommand.CommandText = "delete from " + TableName + " where ccode=@ccode and khata_no<>'500001'";
                 }
@@ -217,9 +215,7 @@ namespace ClassLibrary1
         {
             int n = 0;
 
-            String dbName = TableName;
-            String[] dbArr = dbName.Split('.');
-           dbCommand.CommandText =dbArr[0].ToString () +".sp_delete_insert_em";
+            dbCommand.CommandText = TableName.Split('.')[0] + ".sp_delete_insert_em";
 
 
             dbCommand.CommandType = CommandType.StoredProcedure;
@@ -244,14 +240,13 @@ namespace ClassLibrary1
         public DataTable funUpdateDS(string DataBaseName, string SchemaName, DataTable dt)
         {
             DataBaseHandler dbHandler = new DataBaseHandler(DataBaseName, "Tahsil Connection String");
-            DataSet ds = new DataSet();
             DbCommand dbDSCommand;
             dbDSCommand = dbHandler.SetCommandText(SchemaName + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbDSCommand, "@para_table_name", DbType.String, SchemaName + ".m_village_census");
             dbHandler.SetInParameter(dbDSCommand, "@para_column_name", DbType.String, "*");
             dbHandler.SetInParameter(dbDSCommand, "@para_condition_value", DbType.String, "");
             dbHandler.SetInParameter(dbDSCommand, "@para_order", DbType.String, "village_name");
-            ds = dbHandler.FillDataset(dbDSCommand);
+            DataSet ds = dbHandler.FillDataset(dbDSCommand);
 
             for (int i = 0; i < dt.Rows.Count; i++)
             {
@@ -331,7 +326,7 @@ namespace ClassLibrary1
                 dbHandlerMutation.SetInParameter(dbCommand, "@para_condition_column", DbType.String, "ccode=" + SqlLiteral(ccode) + " and mut_no=" + mut_no);
                 dbHandlerMutation.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
 
-                int result = dbHandlerMutation.ExecuteNonQuery(dbCommand);
+                dbHandlerMutation.ExecuteNonQuery(dbCommand);
                 dbCommand.Parameters.Clear();
             }
         }
@@ -349,7 +344,7 @@ namespace ClassLibrary1
                 dbHandlerMutation.SetInParameter(dbCommand, "@para_condition_column", DbType.String, "ccode=" + SqlLiteral(ccode) + " and mut_no=" + mut_no);
                 dbHandlerMutation.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
 
-                int result = dbHandlerMutation.ExecuteNonQuery(dbCommand);
+                dbHandlerMutation.ExecuteNonQuery(dbCommand);
                 dbCommand.Parameters.Clear();
             }
         }
@@ -364,20 +359,16 @@ namespace ClassLibrary1
         public string funReturnMessageValue(string msgValue)
         {
             string strMessage = "";
-            string messageAll = "";
-            string messagePK = "";
             switch (msgValue)
             {
                 case "AllDup":
 
-                    messageAll = "\n" + "डेटा दुरुस्ती आज्ञावली एक्सटेंडेड (DBA Tool)  -\n सर्व कॉलम डुप्लीकेट असलेल्या नोंदी मध्ये त्रुटी असल्यामुळे या सर्व्हे क्रमांकवर इ-फ़ेरफ़ार घेण्याआधी योग्य ती दुरुस्ती करावी याची नोंद घ्यावी !!!" + "\n";
-                    strMessage += messageAll;
+                    strMessage += "\n" + "डेटा दुरुस्ती आज्ञावली एक्सटेंडेड (DBA Tool)  -\n सर्व कॉलम डुप्लीकेट असलेल्या नोंदी मध्ये त्रुटी असल्यामुळे या सर्व्हे क्रमांकवर इ-फ़ेरफ़ार घेण्याआधी योग्य ती दुरुस्ती करावी याची नोंद घ्यावी !!!" + "\n";
                     break;
 
                 case "PKDup":
 
-                    messagePK += "\n" + "डेटा दुरुस्ती आज्ञावली एक्सटेंडेड (DBA Tool)  -\n फ़क्त प्रायमरी कॉलम डुप्लीकेट असलेल्या नोंदीं मध्ये त्रुटी असल्यामुळे या सर्व्हे क्रमांकवर इ-फ़ेरफ़ार घेण्याआधी योग्य ती दुरुस्ती करावी याची नोंद घ्यावी !!!" + "\n";
-                    strMessage += messagePK;
+                    strMessage += "\n" + "डेटा दुरुस्ती आज्ञावली एक्सटेंडेड (DBA Tool)  -\n फ़क्त प्रायमरी कॉलम डुप्लीकेट असलेल्या नोंदीं मध्ये त्रुटी असल्यामुळे या सर्व्हे क्रमांकवर इ-फ़ेरफ़ार घेण्याआधी योग्य ती दुरुस्ती करावी याची नोंद घ्यावी !!!" + "\n";
                     break;
 
                 case "DI":

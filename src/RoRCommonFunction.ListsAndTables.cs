@@ -16,7 +16,6 @@ namespace ClassLibrary1
         {
 
            DataBaseHandler dbhandler = new DataBaseHandler("Linkage Connection String1");
-            DataSet dataset = new DataSet();
             string querystr = "select  " + ColValue +" from " + TableName + "";
             if (Condition != "")
             {
@@ -32,7 +31,7 @@ namespace ClassLibrary1
            
 
       
-              dataset = dbhandler.FillDataset(dbCommand);
+              DataSet dataset = dbhandler.FillDataset(dbCommand);
               
             ddl.DataSource = dataset.Tables[0].DefaultView;
             ddl.DataValueField = dataset.Tables[0].Columns[0].ColumnName;
@@ -46,7 +45,6 @@ namespace ClassLibrary1
         public void funSetDropDownListSameTextValue(string DBName, ref DropDownList ddl, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-            DataSet dataset = new DataSet();
 
             string querystr = "select  " + ColValue + " from " + TableName + "";
             if (Condition != "")
@@ -63,7 +61,7 @@ namespace ClassLibrary1
 
      
 
-            dataset = dbhandler.FillDataset(dbCommand);
+            DataSet dataset = dbhandler.FillDataset(dbCommand);
 
 
             ddl.DataSource = dataset.Tables[0].DefaultView;
@@ -80,7 +78,6 @@ namespace ClassLibrary1
         {
 
             DataBaseHandler dbhandler = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-            DataSet dataset = new DataSet();
             string querystr = "(select " + ColValue + " from " + TableName + "";
             if (Condition != "")
             {
@@ -97,7 +94,7 @@ namespace ClassLibrary1
             }
 
             DbCommand dbCommand = dbhandler.SetCommandText(querystr, CommandType.Text);
-            dataset = dbhandler.FillDataset(dbCommand);
+            DataSet dataset = dbhandler.FillDataset(dbCommand);
             ddl.DataSource = dataset.Tables[0].DefaultView;
             ddl.DataValueField = dataset.Tables[0].Columns[0].ColumnName;
             ddl.DataTextField = dataset.Tables[0].Columns[1].ColumnName;
@@ -142,7 +139,6 @@ namespace ClassLibrary1
         public void funSetDropDownList(string DBName, ref DropDownList ddl, string TableName, string ColValue, string Condition, string Orderby,string TextField, string ValueField)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-            DataSet dataset = new DataSet();
 
             string querystr = "select  " + ColValue + " from " + TableName + "";
             if (Condition != "")
@@ -155,7 +151,7 @@ namespace ClassLibrary1
             }
 
             DbCommand dbCommand = dbhandler.SetCommandText(querystr, CommandType.Text);
-            dataset = dbhandler.FillDataset(dbCommand);
+            DataSet dataset = dbhandler.FillDataset(dbCommand);
             ddl.DataSource = dataset.Tables[0].DefaultView;
             ddl.DataValueField = ValueField;
             ddl.DataTextField = TextField;
@@ -167,7 +163,6 @@ namespace ClassLibrary1
         public void funSetGridList(string DBName, ref GridView gdv, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-            DataSet dataset = new DataSet();
 
             string querystr = "select  " + ColValue + " from " + TableName + "";
             if (Condition != "")
@@ -184,7 +179,7 @@ namespace ClassLibrary1
 
            
 
-            dataset = dbhandler.FillDataset(dbCommand);
+            DataSet dataset = dbhandler.FillDataset(dbCommand);
 
 
             gdv.DataSource = dataset.Tables[0].DefaultView;
@@ -194,7 +189,6 @@ namespace ClassLibrary1
         public void funSetGridList1(string DBName, ref GridView gdv, string TableName, string ColValue, string Condition, string Orderby,string ccode)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-            DataSet dataset = new DataSet();
 
             string querystr = "select " + ColValue + " from " + TableName + "";
             if (Condition != "")
@@ -207,7 +201,7 @@ namespace ClassLibrary1
             }
 
             DbCommand dbCommand = dbhandler.SetCommandText(querystr, CommandType.Text);
-            dataset = dbhandler.FillDataset(dbCommand);
+            DataSet dataset = dbhandler.FillDataset(dbCommand);
 
 
             gdv.DataSource = dataset.Tables[0].DefaultView;
@@ -272,7 +266,6 @@ namespace ClassLibrary1
         {
        
             DataBaseHandler dbhandler = new DataBaseHandler("Linkage Connection String1");
-             string one ="";
             string  querystr = "select  " + ColValue + " from " + TableName + " Where loginid=@loginid and loginpassword=@loginpassword";
             if (Orderby != "")
             {
@@ -283,28 +276,19 @@ namespace ClassLibrary1
             dbhandler.SetInParameter(dbCommand, "@loginid", DbType.String, loginid);
             dbhandler.SetInParameter(dbCommand, "@loginpassword", DbType.String, loginpassword);
 
-            one = dbhandler.ExecuteScalarstring(dbCommand);
-            
-
-        return one;
-
+            return dbhandler.ExecuteScalarstring(dbCommand);
         }
         public string funReturnstring(string TableName, string ColValue, string condition)
         {
 
             DataBaseHandler dbhandler = new DataBaseHandler("Linkage Connection String1");
-            string one = "";
             string querystr = "select  " + ColValue + " from " + TableName + " Where "+condition;
           
 
             DbCommand dbCommand = dbhandler.SetCommandText(querystr, CommandType.Text);
        
 
-            one = dbhandler.ExecuteScalarstring(dbCommand);
-
-
-            return one;
-
+            return dbhandler.ExecuteScalarstring(dbCommand);
         }
 
         public DataTable funReturnDataTable(string databaseName,string TableName, string ColValue, string Condition, string Orderby)
@@ -537,7 +521,7 @@ namespace ClassLibrary1
             dbhandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbhandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
             dbhandler.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-           int Result = dbhandler.ExecuteNonQuery(dbCommand);
+           dbhandler.ExecuteNonQuery(dbCommand);
             dbCommand.Parameters.Clear();
         }
 
@@ -581,7 +565,6 @@ namespace ClassLibrary1
         public DataSet funReturnDataSet(string databaseName, string querystr)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "Database Connection String");
-            DataSet ds = new DataSet();
             DbCommand dbCommand = dbhandler.SetCommandText(querystr, CommandType.Text);
 
             return dbhandler.FillDataset(dbCommand);

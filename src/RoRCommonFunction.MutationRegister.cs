@@ -191,7 +191,7 @@ namespace ClassLibrary1
                 dbHandler.SetInParameter(dbCommand, "@para_login_id", DbType.String, loginid);
                 dbHandler.SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
                 dbHandler.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-                int id = dbHandler.ExecuteNonQuery(dbCommand);
+                dbHandler.ExecuteNonQuery(dbCommand);
                 dbCommand.Parameters.Clear();
             }
         }
@@ -227,7 +227,7 @@ namespace ClassLibrary1
                 dbHandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, "ccode=" + SqlLiteral(ccode) + " and mut_no=" + mut_no + "");
 
 
-                int id = dbHandler.ExecuteNonQuery(dbCommand);
+                dbHandler.ExecuteNonQuery(dbCommand);
                 dbCommand.Parameters.Clear();
             }
         }
@@ -245,7 +245,7 @@ namespace ClassLibrary1
                 SetInParameter(dbCommand, "@para_login_id", DbType.String, loginid);
                 SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
                 SetOutParameter(dbCommand, "@para_id", System.Data.DbType.Int32, 0);
-                int id = DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
+                DataBaseHandler.ExecuteNonQueryOnConnection(dbCommand);
                 dbCommand.Parameters.Clear();
             }
         }
@@ -270,7 +270,7 @@ namespace ClassLibrary1
                  " pin8=" + SqlLiteral(pin8) + " ");
                 dbHandler.SetInParameter(dbCommand, "@para_login_id", DbType.String, loginid);
                 dbHandler.SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
-                int id = dbHandler.ExecuteNonQuery(dbCommand);
+                dbHandler.ExecuteNonQuery(dbCommand);
                 dbCommand.Parameters.Clear();
             }
         }
@@ -286,7 +286,7 @@ namespace ClassLibrary1
                 dbHandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, "ccode=" + SqlLiteral(ccode) + " and mut_no=" + mut_no + "");
                 dbHandler.SetInParameter(dbCommand, "@para_login_id", DbType.String, loginid);
                 dbHandler.SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
-                int id = dbHandler.ExecuteNonQuery(dbCommand);
+                dbHandler.ExecuteNonQuery(dbCommand);
                 dbCommand.Parameters.Clear();
             }
         }
@@ -311,7 +311,7 @@ namespace ClassLibrary1
                  " pin8=" + SqlLiteral(pin8) + " ");
                 dbHandler.SetInParameter(dbCommand, "@para_login_id", DbType.String, loginid);
                 dbHandler.SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
-                int id = dbHandler.ExecuteNonQuery(dbCommand);
+                dbHandler.ExecuteNonQuery(dbCommand);
                 dbCommand.Parameters.Clear();
             }
         }       
@@ -329,7 +329,7 @@ namespace ClassLibrary1
                 dbHandler.SetInParameter(dbCommand, "@para_login_id", DbType.String, username);
                 dbHandler.SetInParameter(dbCommand, "@para_app_name", DbType.String, "eMutation");
                 dbHandler.SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-                int id = dbHandler.ExecuteNonQuery(dbCommand);
+                dbHandler.ExecuteNonQuery(dbCommand);
                 dbCommand.Parameters.Clear();
             }
         }
@@ -371,7 +371,6 @@ namespace ClassLibrary1
         public int funmutDealDelete(string dbname, string TableName, string ccode, string mutno, string login_id, ref System.Data.Common.DbCommand dbCommand)
         {
             int id = 0;
-            string ColName = "ccode,mut_no";
 
             string ColValue = "ccode=" + SqlLiteral(ccode) + " and mut_no=" + Convert.ToInt32(mutno) + "";
 
@@ -404,7 +403,6 @@ namespace ClassLibrary1
         public DataSet funReturnDataSet(string DBName, string TableName, string ColValue, string Condition, string Orderby)
         {
             DataBaseHandler dbHandler = new DataBaseHandler(DBName, "database Connection String");
-            DataSet dSet = new DataSet();
             string sQry = "select  " + ColValue + " from " + TableName;
             if (Condition != "")
             {
@@ -421,7 +419,6 @@ namespace ClassLibrary1
         public DataSet funReturnDataSet(string DBName, string TableName, string ColValue, string ccode, int mut_no, string Orderby)
         {
             DataBaseHandler dbHandler = new DataBaseHandler(DBName, "database Connection String");
-            DataSet dSet = new DataSet();
             string sQry = "select  " + ColValue + " from " + TableName + " Where ccode=@ccode and mut_no=@mut_no";
             if (Orderby != "")
             {
@@ -430,21 +427,18 @@ namespace ClassLibrary1
             DbCommand dbCommand = dbHandler.SetCommandText(sQry, CommandType.Text);
             dbHandler.SetInParameter(dbCommand, "@mut_no", System.Data.DbType.Int32, mut_no);
             dbHandler.SetInParameter(dbCommand, "@ccode", System.Data.DbType.String, ccode);
-            dSet = dbHandler.FillDataset(dbCommand);
-            return dSet;
+            return dbHandler.FillDataset(dbCommand);
         }
 
         public DataSet funReturnDataSet(string DBName,string schema, string ccode, int mut_no)
         {
             DataBaseHandler dbHandler = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-            DataSet dSet = new DataSet();
             string sQry = "select  distinct a.fname,a.mname,a.lname,'S' as type,b.aadhar_no from " + schema + ".mut_kharedi_seller as a left join mhrorako_tel.holder_detail as b on a.ccode=b.ccode and a.fname=b.fname and a.mname=b.mname and a.lname=b.lname Where a.ccode=@ccode and a.mut_no=@mut_no union ";
             sQry = sQry + "select distinct a.fname,a.mname,a.lname,'B' as type,b.aadhar_no from " + schema + ".mut_kharedi_buyer as a left join mhrorako_tel.holder_detail as b on a.ccode=b.ccode and a.fname=b.fname and a.mname=b.mname and a.lname=b.lname Where a.ccode=@ccode and a.mut_no=@mut_no";
             DbCommand dbCommand = dbHandler.SetCommandText(sQry, CommandType.Text);
             dbHandler.SetInParameter(dbCommand, "@mut_no", System.Data.DbType.Int32, mut_no);
             dbHandler.SetInParameter(dbCommand, "@ccode", System.Data.DbType.String, ccode);
-            dSet = dbHandler.FillDataset(dbCommand);
-            return dSet;
+            return dbHandler.FillDataset(dbCommand);
         }
 
         private static string SqlLiteral(string value)

@@ -22,11 +22,9 @@ namespace ClassLibrary1
             string retVal = "";
             foreach (DataRow row in dt_pins.Rows)
             {
-                string pin = "";
-
                 // The returned string is bound to @pins. It must match the format stored in
                 // tblpartydetails.pins, or the parcel finds no documents.
-                pin = returnPins(row);
+                string pin = returnPins(row);
 
                 // This only matches documents with no mutation number yet, where this parcel
                 // appears on the seller side ('S'). Only the deed being registered (its number in
@@ -34,13 +32,12 @@ namespace ClassLibrary1
                 string query = "select distinct mn.mut_name,t1.documentnumber,t1.docyear ,t2.khata_no  from " + schema+".tblinputentry as t1 join  " + schema +".tblpartydetails as t2 on t1.documentnumber=t2.documentnumber and t1.docyear=t2.docyear join rcis_uni.tblarticlemaster as mn on mn.article_code=t1.articlecode where t1.censuscode=@ccode   and t2.pins=@pins and t1.mutationno is null and t2.partytype='S' and (t2.documentnumber<>@documentnumber or t2.docyear<>@docyear)";
                 // A new handler and command are created for every parcel row in every pass.
                 DataBaseHandler Odbh = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-                DataSet ds = new DataSet();
                 DbCommand cmd = Odbh.SetCommandText(query, CommandType.Text);
                 AddParameter(cmd, "@ccode", ccode);
                 AddParameter(cmd, "@pins", pin);
                 AddParameter(cmd, "@documentnumber", documentnumber);
                 AddParameter(cmd, "@docyear", docyear);
-                ds = Odbh.FillDataset(cmd);
+                DataSet ds = Odbh.FillDataset(cmd);
 
                 if (ds != null)
                 {
@@ -73,9 +70,6 @@ namespace ClassLibrary1
             // this pass.
             foreach (DataRow row in dt_pins.Rows)
             {
-                string pin = "";
-
-                pin = returnPins(row);
                 // The seller and seller-khata tables are left joins on all nine pin parts. A
                 // mutation therefore still appears when it has no seller rows, and then both khata
                 // columns are DBNull.
@@ -116,13 +110,12 @@ namespace ClassLibrary1
                     " or m.mut_name='एकत्रिकरन' or m.mut_name='घोषणापत्र' or m.mut_name='भूसंपादन' or m.mut_name='फाळणी बाराने' or m.mut_name='न्यायालय आदेश'))  and app_name='eMutation'" +
                     " order by m.mut_no ";
                 DataBaseHandler Odbh = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-                DataSet ds = new DataSet();
                 DbCommand cmd = Odbh.SetCommandText(query, CommandType.Text);
                 AddParameter(cmd, "@ccode", ccode);
                 // Binds @pin to @pin8 straight from the row's own columns, not from the string
                 // returned by returnPins.
                 AddRowPinParameters(cmd, row);
-                ds = Odbh.FillDataset(cmd);
+                DataSet ds = Odbh.FillDataset(cmd);
 
                 if (ds != null)
                 {
@@ -155,9 +148,6 @@ namespace ClassLibrary1
             // second list of mutation names and still requires type 6 or 8.
             foreach (DataRow row in dt_pins.Rows)
             {
-                string pin = "";
-
-                pin = returnPins(row);
                 string query = "select  distinct m.mut_no as pending_mutations,mks.seller_khata_no,mksk.khata_no,m.mut_name from  " + schema +
                     ".mutregister as m join  " + schema +
                     ".mut_kharedi as mk on m.ccode=mk.ccode and m.mut_no=mk.mut_no left join  " + schema +
@@ -196,11 +186,10 @@ namespace ClassLibrary1
 "or m.mut_name='राजपत्राने नावात बदल'))  and app_name='eMutation'" +
 " order by m.mut_no ";
                 DataBaseHandler Odbh = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-                DataSet ds = new DataSet();
                 DbCommand cmd = Odbh.SetCommandText(query, CommandType.Text);
                 AddParameter(cmd, "@ccode", ccode);
                 AddRowPinParameters(cmd, row);
-                ds = Odbh.FillDataset(cmd);
+                DataSet ds = Odbh.FillDataset(cmd);
 
                 if (ds != null)
                 {
@@ -233,9 +222,6 @@ namespace ClassLibrary1
             // one outside types 6 and 8 or with a name in neither list.
             foreach (DataRow row in dt_pins.Rows)
             {
-                string pin = "";
-
-                pin = returnPins(row);
                 string query = "select  distinct m.mut_no as pending_mutations,mks.seller_khata_no,mksk.khata_no,m.mut_name from  " + schema +
                     ".mutregister as m join  " + schema +
                     ".mut_kharedi as mk on m.ccode=mk.ccode and m.mut_no=mk.mut_no left join  " + schema +
@@ -272,11 +258,10 @@ namespace ClassLibrary1
  " and app_name='eMutation' " +
                     " order by m.mut_no ";
                 DataBaseHandler Odbh = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-                DataSet ds = new DataSet();
                 DbCommand cmd = Odbh.SetCommandText(query, CommandType.Text);
                 AddParameter(cmd, "@ccode", ccode);
                 AddRowPinParameters(cmd, row);
-                ds = Odbh.FillDataset(cmd);
+                DataSet ds = Odbh.FillDataset(cmd);
 
                 if (ds != null)
                 {
@@ -328,7 +313,6 @@ namespace ClassLibrary1
         public string funCheckMutationOnSurveyKharediReg(string DBName,string schema, string ccode, string pin, string pin1, string pin2, string pin3, string pin4, string pin5, string pin6, string pin7, string pin8, string khata_no, string name, int documentnumber,int docyear)
         {
             DataBaseHandler Odbh = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-            DataSet ds = new DataSet();
             string retVal = "";
             string pins = "";
 
@@ -379,7 +363,7 @@ namespace ClassLibrary1
             AddParameter(cmd, "@pins", pins);
             AddParameter(cmd, "@documentnumber", documentnumber);
             AddParameter(cmd, "@docyear", docyear);
-            ds = Odbh.FillDataset(cmd);
+            DataSet ds = Odbh.FillDataset(cmd);
 
             if (ds != null)
             {

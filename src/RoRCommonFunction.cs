@@ -66,10 +66,7 @@ namespace ClassLibrary1
         {
             foreach (DataRow dr in dt_pins.Rows)
             {
-                string allPins = "";
-                allPins = returnPins(dr);
                 DataBaseHandler dbh = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-                DataSet ds = new DataSet();
                 string queryString = "select count(*) from  " + schema + ".form7  where ccode='" + SqlText(ccode) + "' and pin='" + SqlText(dr["pin"]) + "' and pin1='" + SqlText(dr["pin1"]) + "'  and pin2='" + SqlText(dr["pin2"]) + "' and pin3='" + SqlText(dr["pin3"]) + "' and pin4='" + SqlText(dr["pin4"]) + "' and pin5='" + SqlText(dr["pin5"]) + "' and pin6='" + SqlText(dr["pin6"]) + "' and pin7='" + SqlText(dr["pin7"]) + "' and pin8='" + SqlText(dr["pin8"]) + "' and (tenure_code=4 or tenure_code=3) ";
                 System.Data.Common.DbCommand dbcomm = dbh.SetCommandText(queryString, CommandType.Text);
                 DataSet dss = dbh.FillDataset(dbcomm);
@@ -82,7 +79,6 @@ namespace ClassLibrary1
             foreach (DataRow dr in dt_pins.Rows)
             {
                 DataBaseHandler dbh = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-                DataSet ds = new DataSet();
                 string queryString = "select count(*) from  " + schema + ".form1c  where ccode='" + SqlText(ccode) + "' and pin='" + SqlText(dr["pin"]) + "' and pin1='" + SqlText(dr["pin1"]) + "'  and pin2='" + SqlText(dr["pin2"]) + "' and pin3='" + SqlText(dr["pin3"]) + "' and pin4='" + SqlText(dr["pin4"]) + "' and pin5='" + SqlText(dr["pin5"]) + "' and pin6='" + SqlText(dr["pin6"]) + "' and pin7='" + SqlText(dr["pin7"]) + "' and pin8='" + SqlText(dr["pin8"]) + "' and  (restriction<>'Permission Granted' or restriction is  null)";
                 System.Data.Common.DbCommand dbcomm = dbh.SetCommandText(queryString, CommandType.Text);
                 DataSet dss = dbh.FillDataset(dbcomm);
@@ -94,7 +90,6 @@ namespace ClassLibrary1
             foreach (DataRow dr in dt_pins.Rows)
             {
                 DataBaseHandler dbh = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-                DataSet ds = new DataSet();
                 string queryString = "select count(*) from  " + schema + ".form7  where ccode='" + SqlText(ccode) + "' and pin='" + SqlText(dr["pin"]) + "' and pin1='" + SqlText(dr["pin1"]) + "'  and pin2='" + SqlText(dr["pin2"]) + "' and pin3='" + SqlText(dr["pin3"]) + "' and pin4='" + SqlText(dr["pin4"]) + "' and pin5='" + SqlText(dr["pin5"]) + "' and pin6='" + SqlText(dr["pin6"]) + "' and pin7='" + SqlText(dr["pin7"]) + "' and pin8='" + SqlText(dr["pin8"]) + "' and tenure_code=2 ";
                 System.Data.Common.DbCommand dbcomm = dbh.SetCommandText(queryString, CommandType.Text);
                 DataSet dss = dbh.FillDataset(dbcomm);
@@ -139,9 +134,7 @@ namespace ClassLibrary1
 			string allMutations = "";
             foreach (DataRow dr in dt_pins.Rows)
             {
-                string allPins = "";
                 DataBaseHandler dbh = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-                DataSet ds = new DataSet();
                 string queryString = "select  distinct b.mut_no as pending_mutations,b.mut_name from " + schema + ".mut_kharedi a, " + schema + ".mutregister b, "+ schema + ".mr_sign_data_pending_ferfar c where ((a.ccode = b.ccode and a.ccode = c.ccode and  a.mut_no = b.mut_no and a.mut_no=c.mut_no and a.pin=c.pin and a.pin1=c.pin1 and a.pin2=c.pin2 and a.pin3=c.pin3 and a.pin4=c.pin4 and a.pin5=c.pin5 and a.pin6=c.pin6 and a.pin7=c.pin7 and a.pin8=c.pin8 and or_code4 =0 and a.ccode = '" + SqlText(ccode) + "' and ((or_code3=66 and a.remark='Itar-M') or or_code3<>66) and mut_status_code != 2) or (a.ccode = b.ccode and a.ccode = c.ccode and a.mut_no = b.mut_no  and or_code4 =0 and a.ccode = '" + SqlText(ccode) + "' and  (or_code3=69  or or_code3=70))) and a.pin='" + SqlText(dr["pin"]) + "' and a.pin1='" + SqlText(dr["pin1"]) + "' and a.pin2='" + SqlText(dr["pin2"]) + "' and  a.pin3='" + SqlText(dr["pin3"]) + "' and a.pin4='" + SqlText(dr["pin4"]) + "'  and a.pin5='" + SqlText(dr["pin5"]) + "' and a.pin6='" + SqlText(dr["pin6"]) + "' and a.pin7='" + SqlText(dr["pin7"]) + "' and a.pin8='" + SqlText(dr["pin8"]) + "'";
                 System.Data.Common.DbCommand dbcomm = dbh.SetCommandText(queryString, CommandType.Text);
                 DataSet dss = dbh.FillDataset(dbcomm);
@@ -168,9 +161,7 @@ namespace ClassLibrary1
 			string allMutations = "";
             foreach (DataRow dr in dt_pins.Rows)
             {
-                string allPins = "";
                 DataBaseHandler dbh = new DataBaseHandler(DBName, "LRSRO Connection StringMutation");
-                DataSet ds = new DataSet();
                 string queryString = "select distinct  edit_mut_no as mut_no from " + schema + ".edit_mut as em where  em.marked_flag='Edit' and em.ccode='" + SqlText(ccode) + "'  and pin='" + SqlText(dr["pin"]) + "' and pin1='" + SqlText(dr["pin1"]) + "' and pin2='" + SqlText(dr["pin2"]) + "' and pin3='" + SqlText(dr["pin3"]) + "' and pin4='" + SqlText(dr["pin4"]) + "' and pin5='" + SqlText(dr["pin5"]) + "' and pin6='" + SqlText(dr["pin6"]) + "' and pin7='" + SqlText(dr["pin7"]) + "' and pin8='" + SqlText(dr["pin8"]) + "' and edit_mut_no in (select distinct mut_no as edit_mut_no from " + schema + ".mut_kharedi where ccode='" + SqlText(ccode) + "' and  or_code4<>2 and  or_code4<>5 and or_code4<>0 and pin='" + SqlText(dr["pin"]) + "' and pin1='" + SqlText(dr["pin1"]) + "' and pin2='" + SqlText(dr["pin2"]) + "' and pin3='" + SqlText(dr["pin3"]) + "' and pin4='" + SqlText(dr["pin4"]) + "' and pin5='" + SqlText(dr["pin5"]) + "' and pin6='" + SqlText(dr["pin6"]) + "' and pin7='" + SqlText(dr["pin7"]) + "' and pin8='" + SqlText(dr["pin8"]) + "' union select 0 )";
                 System.Data.Common.DbCommand dbcomm = dbh.SetCommandText(queryString, CommandType.Text);
                 DataSet dss = dbh.FillDataset(dbcomm);

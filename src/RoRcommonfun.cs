@@ -306,11 +306,8 @@ namespace ClassLibrary1
         public DataSet funReturnDataSet(string databaseName, string querystr)
         {
             DataBaseHandler dbhandler = new DataBaseHandler(databaseName, "database Connection String");
-            DataSet ds = new DataSet();
-
             DbCommand dbCommand = dbhandler.SetCommandText(querystr, CommandType.Text);
-            ds = dbhandler.FillDataset(dbCommand);
-            return ds;
+            return dbhandler.FillDataset(dbCommand);
         }
         public DataSet funSetGridList(string databaseName, ref GridView gdv, string TableName, string ColValue, string Condition, string Orderby)
         {
@@ -377,19 +374,13 @@ namespace ClassLibrary1
 
         public DbDataReader funReturnDataReader(string databaseName, string TableName, string ColValue, string Condition, string Orderby)
         {
-            DbDataReader dr = null;
-            DataSet dsDownload = new DataSet();
-            dsDownload = funReturnDataSet(databaseName, TableName, ColValue, Condition, Orderby);
-            dr = dsDownload.Tables[0].CreateDataReader();
-            return dr;
+            DataSet dsDownload = funReturnDataSet(databaseName, TableName, ColValue, Condition, Orderby);
+            return dsDownload.Tables[0].CreateDataReader();
         }
         public DbDataReader funReturnDataReader1(string databaseName, string TableName, string ColValue, string Condition, string Orderby)
         {
-            DbDataReader dr = null;
-            DataSet dsDownload = new DataSet();
-            dsDownload = funReturnDataSet(databaseName, TableName, ColValue, Condition, Orderby);
-            dr = dsDownload.Tables[0].CreateDataReader();
-            return dr;
+            DataSet dsDownload = funReturnDataSet(databaseName, TableName, ColValue, Condition, Orderby);
+            return dsDownload.Tables[0].CreateDataReader();
         }
 
         public void funUpdatePassword(string databaseName, string tableName, string oldPass, string newPass, string userId, ref Label lblerror)
@@ -416,7 +407,7 @@ namespace ClassLibrary1
             dbhandler.SetInParameter(dbCommand, "@para_set_column", DbType.String, SetCol);
             dbhandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int val = dbhandler.ExecuteNonQuery(dbCommand);
+            dbhandler.ExecuteNonQuery(dbCommand);
         }
         public int funUpdateValue1(string databaseName, string TableName, string SetCol, string Condition)
         {

@@ -365,49 +365,41 @@ namespace ClassLibrary1
 
         public DataSet funReturnDataSet(string databaseName, string TableName, string ColValue, string Condition, string Orderby)
         {
-            DataSet ds = new DataSet();
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
             DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
             dbHandler.SetInParameter(dbCommand, "@para_order", DbType.String, Orderby);
-            ds = dbHandler.FillDataset(dbCommand);
-            return ds;
+            return dbHandler.FillDataset(dbCommand);
         }
         public DataSet funReturnDataSet(string TableName, string ColValue, string Condition, string Orderby)
         {
-            DataSet ds = new DataSet();
             DataBaseHandler dbHandler = new DataBaseHandler(Linkage_Connection_String);
             DbCommand dbCommand = dbHandler.SetCommandText(TableName.Split('.')[0] + ".sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
             dbHandler.SetInParameter(dbCommand, "@para_order", DbType.String, Orderby);
-            ds = dbHandler.FillDataset(dbCommand);
-            return ds;
+            return dbHandler.FillDataset(dbCommand);
         }
 
         public DataSet funReturnds(string TableName, string ColValue, string Condition, string Orderby)
         {
-            DataSet ds = new DataSet();
             DataBaseHandler dbHandler = new DataBaseHandler(Linkage_Connection_String);
             DbCommand dbCommand = dbHandler.SetCommandText("rcis_uni.sp_select", CommandType.StoredProcedure);
             dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
             dbHandler.SetInParameter(dbCommand, "@para_column_name", DbType.String, ColValue);
             dbHandler.SetInParameter(dbCommand, "@para_condition_value", DbType.String, Condition);
             dbHandler.SetInParameter(dbCommand, "@para_order", DbType.String, Orderby);
-            ds = dbHandler.FillDataset(dbCommand);
-            return ds;
+            return dbHandler.FillDataset(dbCommand);
         }
         
         public DataSet funReturnDataSet(string databaseName, string querystr)
         {
-            DataSet ds = new DataSet();
             DataBaseHandler dbHandler = new DataBaseHandler(databaseName, "database Connection String", isPhase2Done);
             DbCommand dbCommand = dbHandler.SetCommandText(querystr, CommandType.Text);
-            ds = dbHandler.FillDataset(dbCommand);
-            return ds;
+            return dbHandler.FillDataset(dbCommand);
         }
 
         public DataSet funSetGridList(string databaseName, ref GridView gdv, string TableName, string ColValue, string Condition, string Orderby)
@@ -489,19 +481,13 @@ namespace ClassLibrary1
 
         public DbDataReader funReturnDataReader(string databaseName, string TableName, string ColValue, string Condition, string Orderby)
         {
-            DbDataReader dbDataReader = null;
-            DataSet ds = new DataSet();
-            ds = funReturnDataSet(databaseName, TableName, ColValue, Condition, Orderby);
-            dbDataReader = ds.Tables[0].CreateDataReader();
-            return dbDataReader;
+            DataSet ds = funReturnDataSet(databaseName, TableName, ColValue, Condition, Orderby);
+            return ds.Tables[0].CreateDataReader();
         }
         public DbDataReader funReturnDataReader1(string databaseName, string TableName, string ColValue, string Condition, string Orderby)
         {
-            DbDataReader dbDataReader = null;
-            DataSet ds = new DataSet();
-            ds = funReturnDataSet(databaseName, TableName, ColValue, Condition, Orderby);
-            dbDataReader = ds.Tables[0].CreateDataReader();
-            return dbDataReader;
+            DataSet ds = funReturnDataSet(databaseName, TableName, ColValue, Condition, Orderby);
+            return ds.Tables[0].CreateDataReader();
         }
         public void funUpdatePassword(string databaseName, string tableName, string oldPass, string newPass, string userId, ref Label lblerror)
         {
@@ -529,7 +515,7 @@ namespace ClassLibrary1
             dbHandler.SetInParameter(dbCommand, "@para_set_column", DbType.String, SetCol);
             dbHandler.SetInParameter(dbCommand, "@para_condition_column", DbType.String, Condition);
             SetOutParameter(dbCommand, "@para_id", DbType.Int32, 0);
-            int cnt = dbHandler.ExecuteNonQuery(dbCommand);
+            dbHandler.ExecuteNonQuery(dbCommand);
         }
 
         public int funUpdateValue1(string databaseName, string TableName, string SetCol, string Condition)
@@ -787,7 +773,6 @@ namespace ClassLibrary1
 
         public DataSet funReturnDataSet(string TableName, string ColValue, string Condition, string Orderby, ref DbCommand dbCommand)
         {
-            string values = "";
             dbCommand.CommandText = TableName.Split('.')[0] + ".sp_select";
             dbCommand.CommandType = CommandType.StoredProcedure;
             SetInParameter(dbCommand, "@para_table_name", DbType.String, TableName);
@@ -801,11 +786,8 @@ namespace ClassLibrary1
 
         public DbDataReader funReturnDataReader(string TableName, string ColValue, string Condition, string Orderby, ref DbCommand dbCommand)
         {
-            DbDataReader dbDataReader = null;
-            DataSet ds = new DataSet();
-            ds = this.funReturnDataSet(TableName, ColValue, Condition, Orderby, ref dbCommand);
-            dbDataReader = ds.Tables[0].CreateDataReader();
-            return dbDataReader;
+            DataSet ds = this.funReturnDataSet(TableName, ColValue, Condition, Orderby, ref dbCommand);
+            return ds.Tables[0].CreateDataReader();
         }
 
         public DataTable funUpdateArea8aDS(String TableName, DataTable dt, DataTable dt_f7k, string ccode, ref DbCommand dbCommand)
