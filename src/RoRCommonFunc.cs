@@ -105,7 +105,7 @@ namespace ClassLibrary1
                 string username = funReturnSingleValue(DataBaseName, SchemaName + ".m_officermast", "username", "ccode='" + ccode + "' and user_type='1'", "");
 
                 string[] table = { "mutregister", "mut_kharedi", "mut_kharedi_seller", "mut_kharedi_buyer" };
-                for (int i = 0; i <= 3; i++)
+                for (int i = 0; i < table.Length; i++)
                 {
                     DbCommand objcmd = objdb.SetCommandText(SchemaName + ".sp_delete_em", CommandType.StoredProcedure);
                     objdb.SetInParameter(objcmd, "@para_table_name", DbType.String, SchemaName + "." + table[i]);
@@ -126,7 +126,7 @@ namespace ClassLibrary1
                 ccode = EscapeSqlText(ccode);
                 DataBaseHandler objdb = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
                 string[] table = { "verify_mutregister", "verify_mut_kharedi", "verify_mut_kharedi_seller", "verify_mut_kharedi_buyer", "verify_mut_kharedi_buyer_khata", "verify_mut_kharedi_seller_khata", "preview_comments" };
-                for (int i = 0; i <= 6; i++)
+                for (int i = 0; i < table.Length; i++)
                 {
                     DbCommand objcmd = objdb.SetCommandText(SchemaName + ".sp_delete", CommandType.StoredProcedure);
                     objdb.SetInParameter(objcmd, "@para_table_name", DbType.String, SchemaName + "." + table[i]);
@@ -143,7 +143,7 @@ namespace ClassLibrary1
                 ccode = EscapeSqlText(ccode);
                 DataBaseHandler objdb = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
                 string[] table = { "verify_mutregister", "verify_mut_kharedi", "verify_mut_kharedi_seller", "verify_mut_kharedi_buyer", "verify_mut_kharedi_buyer_khata", "verify_mut_kharedi_seller_khata" };
-                for (int i = 0; i <= 5; i++)
+                for (int i = 0; i < table.Length; i++)
                 {
                     DbCommand objcmd = objdb.SetCommandText(SchemaName + ".sp_delete", CommandType.StoredProcedure);
                     objdb.SetInParameter(objcmd, "@para_table_name", DbType.String, SchemaName + "." + table[i]);

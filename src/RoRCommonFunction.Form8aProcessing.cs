@@ -319,7 +319,7 @@ namespace ClassLibrary1
             DataBaseHandler dbHandlerMutation = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
             string[] tableName = { "verify_mutregister", "verify_mut_kharedi", "verify_mut_kharedi_seller", "verify_mut_kharedi_buyer", "verify_mut_kharedi_buyer_khata", "verify_mut_kharedi_seller_khata", "preview_comments" };
 
-            for (int i = 0; i <= 6; i++)
+            for (int i = 0; i < tableName.Length; i++)
             {
                 DbCommand dbCommand = dbHandlerMutation.SetCommandText(SchemaName + ".sp_delete", CommandType.StoredProcedure);
                 dbHandlerMutation.SetInParameter(dbCommand, "@para_table_name", DbType.String, SchemaName + "." + tableName[i]);
@@ -337,7 +337,7 @@ namespace ClassLibrary1
             DataBaseHandler dbHandlerMutation = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
             string[] tableName = { "verify_mutregister", "verify_mut_kharedi", "verify_mut_kharedi_seller", "verify_mut_kharedi_buyer", "verify_mut_kharedi_buyer_khata", "verify_mut_kharedi_seller_khata" };
 
-            for (int i = 0; i <= 5; i++)
+            for (int i = 0; i < tableName.Length; i++)
             {
                 DbCommand dbCommand = dbHandlerMutation.SetCommandText(SchemaName + ".sp_delete", CommandType.StoredProcedure);
                 dbHandlerMutation.SetInParameter(dbCommand, "@para_table_name", DbType.String, SchemaName + "." + tableName[i]);

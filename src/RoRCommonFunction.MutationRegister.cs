@@ -183,7 +183,7 @@ namespace ClassLibrary1
             DataBaseHandler dbHandler = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
             string loginid = func.funReturnSingleValue(DataBaseName, SchemaName + ".m_officermast", "username", "ccode=" + SqlLiteral(ccode) + " and user_type='1'", "");
             string[] tableName = { "mutregister", "mut_kharedi", "mut_kharedi_seller", "mut_kharedi_buyer", "mut_other_rights" };
-            for (int i = 0; i <= 4; i++)
+            for (int i = 0; i < tableName.Length; i++)
             {
                 DbCommand dbCommand = dbHandler.SetCommandText(SchemaName + ".sp_delete_em", CommandType.StoredProcedure);
                 dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, SchemaName + "." + tableName[i]);
@@ -219,7 +219,7 @@ namespace ClassLibrary1
         {
             DataBaseHandler dbHandler = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
             string[] tableName = { "verify_mutregister", "verify_mut_kharedi", "verify_mut_kharedi_seller", "verify_mut_kharedi_buyer", "verify_mut_kharedi_seller_khata", "verify_mut_kharedi_buyer_khata" };
-            for (int i = 0; i <= 5; i++)
+            for (int i = 0; i < tableName.Length; i++)
             {
                 DbCommand dbCommand = dbHandler.SetCommandText(SchemaName + ".sp_delete", CommandType.StoredProcedure);
                 dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, SchemaName + "." + tableName[i]);
@@ -236,7 +236,7 @@ namespace ClassLibrary1
         {
             
             string[] tableName = { "mut_kharedi", "mut_kharedi_seller", "mut_kharedi_buyer", "mut_kharedi_seller_khata", "mut_kharedi_buyer_khata" };
-            for (int i = 0; i <= 4; i++)
+            for (int i = 0; i < tableName.Length; i++)
             {
                 dbCommand.CommandText = SchemaName + ".sp_delete_em";
                 dbCommand.CommandType = CommandType.StoredProcedure;
@@ -254,7 +254,7 @@ namespace ClassLibrary1
         {
             DataBaseHandler dbHandler = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
             string[] tableName = { "mut_kharedi", "mut_kharedi_seller", "mut_kharedi_buyer", "mut_kharedi_seller_khata", "mut_kharedi_buyer_khata" };
-            for (int i = 0; i <= 4; i++)
+            for (int i = 0; i < tableName.Length; i++)
             {
                 DbCommand dbCommand = dbHandler.SetCommandText(SchemaName + ".sp_delete_em", CommandType.StoredProcedure);
                 dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, SchemaName + "." + tableName[i]);
@@ -279,7 +279,7 @@ namespace ClassLibrary1
         {
             DataBaseHandler dbHandler = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
             string[] tableName = { "mut_deal" };
-            for (int i = 0; i <= 0; i++)
+            for (int i = 0; i < tableName.Length; i++)
             {
                 DbCommand dbCommand = dbHandler.SetCommandText(SchemaName + ".sp_delete_em", CommandType.StoredProcedure);
                 dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, SchemaName + "." + tableName[i]);
@@ -295,7 +295,7 @@ namespace ClassLibrary1
         {
             DataBaseHandler dbHandler = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
             string[] tableName = { "mut_deal" };
-            for (int i = 0; i <= 0; i++)
+            for (int i = 0; i < tableName.Length; i++)
             {
                 DbCommand dbCommand = dbHandler.SetCommandText(SchemaName + ".sp_delete_em", CommandType.StoredProcedure);
                 dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, SchemaName + "." + tableName[i]);
@@ -321,7 +321,7 @@ namespace ClassLibrary1
             DataBaseHandler dbHandler = new DataBaseHandler(DataBaseName, "LRSRO Connection StringMutation");
 
             string[] tableName = { "mut_kharedi_seller_khata", "mut_kharedi_buyer_khata" };
-            for (int i = 0; i <= 1; i++)
+            for (int i = 0; i < tableName.Length; i++)
             {
                 DbCommand dbCommand = dbHandler.SetCommandText(SchemaName + ".sp_delete_em", CommandType.StoredProcedure);
                 dbHandler.SetInParameter(dbCommand, "@para_table_name", DbType.String, SchemaName + "." + tableName[i]);
