@@ -702,8 +702,7 @@ namespace ClassLibrary1
             dbHandler.ExecuteNonQuery(dbCommand);
             dbCommand = dbHandler.SetCommandText("select error_mar from rcis_uni.error_master where error_code=@error_code", CommandType.Text);
             dbHandler.SetInParameter(dbCommand, "@error_code", DbType.String, error_code);
-            string id = dbHandler.ExecuteScalarstring(dbCommand);
-            return id;
+            return dbHandler.ExecuteScalarstring(dbCommand);
         }
         public int funDeleteRecord(string databaseName, string TableName, string Condition, ref DbCommand dbCommand)
         {
